@@ -1,6 +1,4 @@
 using AntUserControl;
-using CSkin;
-using CSkin.Ultility;
 using GMap.NET;
 using GMap.NET.MapProviders;
 using GMap.NET.WindowsForms;
@@ -13,8 +11,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
-using Ant;
-using MelneBex.DataModel;
 using System.Data;
 using MelneBex.Forms;
 using NPOI.Util;
@@ -30,7 +26,6 @@ namespace MelneBex
         private byte[] upd_write;
         private List<MelneBex.model.Pack_SysLog> listUploadSyslog;
         private System.Windows.Forms.Timer upd_fireware_timer;
-        private ToolStripStatusLabel tss_authlv;
         private AntUserControl.TextBoxRegex txt_funset2;
         private AntUserControl.TextBoxRegex txt_funset1;
         private AntUserControl.TextBoxRegex txt_BluetoothName1;
@@ -51,19 +46,15 @@ namespace MelneBex
         private AntUserControl.TextBoxRegex txt_SPBaudRate4;
         private AntUserControl.TextBoxRegex txt_SPBaudRate1;
         private TabControl tabFirmware;
-        private Label lb_CurrAuthLv;
-        private AntUserControl.DoubleBufferDataGridView dgv_syslog;
         private AntUserControl.TextBoxRegex txtUtu_Usart;
         private AntUserControl.TextBoxRegex txtShort_Circuit_Delay;
         private AntUserControl.TextBoxRegex txtShort_Circuit_Current;
-        private AntUserControl.TextBoxRegex txtLogCount;
         public long nBytesToRead;
         private byte[] u8BinFileBuffer;
         public ushort u16DataAdd;
         public Ant.Fireware_UpdStatus fireware_upd_status;
         private ushort[] UART3_BUF_PARAM;
         private byte[] upd_send_buffer;
-        private bool bSyslog_Response;
         private bool bSendAvailable;
         public string CurrentAuthLevel;
         private void button1_Click(object sender, EventArgs e) {

@@ -16,9 +16,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using LiveCharts;
-using LiveCharts.Configurations;
-using LiveCharts.WinForms;
 using System.Net.Http;
 using System.Threading;
 using Newtonsoft.Json;
@@ -27,7 +24,6 @@ using System.Runtime.Serialization.Json;
 using System.Xml.Serialization;
 using System.Web;
 using System.Web.UI.WebControls;
-using LiveCharts.Wpf;
 using System.Windows.Forms.VisualStyles;
 using System.Drawing.Drawing2D;
 

@@ -25,7 +25,6 @@ using Newtonsoft.Json.Linq;
 using GMap.NET.WindowsForms;
 using static MelneBex.Ant;
 using System.Drawing.Drawing2D;
-using SunnyUI;
 using static System.Windows.Forms.DataFormats;
 using AntUserControl;
 

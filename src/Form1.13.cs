@@ -1,11 +1,5 @@
 using AntUserControl;
-using LiveCharts;
-using LiveCharts.Configurations;
-using LiveCharts.Defaults;
-using LiveCharts.Wpf;
 using MelneBex.Forms;
-using MelneBex.Objsetfrm;
-using QuameTroTools;
 using NPOI.XSSF.UserModel;
 using System;
 using System.Data;

@@ -8,19 +8,14 @@ using System.Data;
 using System.Threading; //添加线程命名空间
 using System.Timers;
 using GMap.NET;
-using CCWin.SkinClass;
 using MelneBex.Forms;
 using NPOI.XSSF.UserModel;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
-using NPOI.HPSF;
 using NPOI.POIFS.FileSystem;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;
 using System.Net.Http;
-using static ClientDemo.Helper;
-using Telnet;
-using SunnyUI;
 
 namespace MelneBex
 {

@@ -1,9 +1,4 @@
 using AntUserControl;
-using CSkin;
-using LiveCharts.Wpf.Charts.Base;
-using MelneBex.AntUserControl.Controls;
-using MelneBex.Classes;
-using MelneBex.database_operate.test_databaseTableAdapters;
 using MelneBex.Forms;
 using MelneBex.Properties;
 using System;
@@ -13,13 +8,8 @@ using System.IO.Ports;
 using System.Text;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using LiveCharts.Defaults;
-using System.Windows;
 using System.Runtime.Remoting.Messaging;
-using Interop;
 
-using LiveCharts.Configurations;
-using LiveCharts;
 using System.IO.Compression;
 using GMap.NET.WindowsForms;
 using GMap.NET;
@@ -27,9 +17,7 @@ using GMap.NET.WindowsForms.Markers;
 using System.Text.RegularExpressions;
 using System.Net.Http;
 using Newtonsoft.Json;
-using SunnyUI;
 using NPOI.Util;
-using SunnyUI.Extension;
 using static System.Net.WebRequestMethods;
 using System.Runtime.InteropServices.ComTypes;
 

@@ -4,10 +4,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Web;
 
-using System.Windows;
 using System.Windows.Forms;
-using LiveCharts;
-using LiveCharts.Wpf;
 using GMap.NET;
 using GMap.NET.MapProviders;
 using GMap.NET.WindowsForms;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.IO.Ports;
 using System.Net.Sockets;
 using System.Data;
-using MelneBex.Common;
 using MelneBex.Forms;
 
 namespace MelneBex

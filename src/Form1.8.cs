@@ -1,15 +1,11 @@
 using System;
 using System.Windows.Forms;
 using System.IO.Ports;
-using MelneBex.Comm;
 using System.Net.Sockets;
 using System.Text;
 using System.Net.NetworkInformation;
-using CSkin;
 using System.Text.RegularExpressions;
-using MelneBex.UI;
 using MelneBex.Forms;
-using GTRControl;
 
 namespace MelneBex
 {

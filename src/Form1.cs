@@ -1,5 +1,4 @@
 using AntUserControl;
-using Config;
 using MelneBex.model;
 using MelneBex.UserControl;
 using System;
@@ -8,8 +7,6 @@ using System.Drawing;
 using System.IO.Ports;
 using System.Threading;
 using System.Windows.Forms;
-using UpDown;
-using static MelneBex.UserControl.UCHistoryData;
 
 namespace MelneBex
 {
