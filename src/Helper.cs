@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Configuration;
 
 namespace MelneBex
@@ -22,6 +23,12 @@ namespace MelneBex
     /// </summary>
     public static class Helper
     {
+        /// <summary>
+        /// The values UpdateAppConfig saved in this run. Mono's ConfigurationManager does not read
+        /// appSettings again after RefreshSection, so GetAppConfig takes these first.
+        /// </summary>
+        private static readonly ConcurrentDictionary<string, string> savedAppConfig = new ConcurrentDictionary<string, string>();
+
         /// <summary>
         /// CRC-16/MODBUS of count bytes of buffer from start.
         /// </summary>
@@ -81,6 +88,11 @@ namespace MelneBex
         /// </summary>
         public static string GetAppConfig(string key)
         {
+            string value;
+            if (savedAppConfig.TryGetValue(key, out value))
+            {
+                return value;
+            }
             return ConfigurationManager.AppSettings[key] ?? "";
         }
 
@@ -99,6 +111,7 @@ namespace MelneBex
                 config.AppSettings.Settings[key].Value = value;
             }
             config.Save(ConfigurationSaveMode.Modified);
+            savedAppConfig[key] = value;
             ConfigurationManager.RefreshSection("appSettings");
         }
     }
