@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Globalization;
@@ -26,6 +27,12 @@ namespace MelneBex
     /// </summary>
     public static class Helper
     {
+        /// <summary>
+        /// The values UpdateAppConfig saved in this run. Mono's ConfigurationManager does not read
+        /// appSettings again after RefreshSection, so GetAppConfig takes these first.
+        /// </summary>
+        private static readonly ConcurrentDictionary<string, string> savedAppConfig = new ConcurrentDictionary<string, string>();
+
         /// <summary>
         /// CRC-16/MODBUS of count bytes of buffer from start.
         /// </summary>
@@ -321,6 +328,11 @@ namespace MelneBex
         /// </summary>
         public static string GetAppConfig(string key)
         {
+            string value;
+            if (savedAppConfig.TryGetValue(key, out value))
+            {
+                return value;
+            }
             return ConfigurationManager.AppSettings[key] ?? "";
         }
 
@@ -339,6 +351,7 @@ namespace MelneBex
                 config.AppSettings.Settings[key].Value = value;
             }
             config.Save(ConfigurationSaveMode.Modified);
+            savedAppConfig[key] = value;
             ConfigurationManager.RefreshSection("appSettings");
         }
     }
