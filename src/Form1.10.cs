@@ -11,6 +11,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using static MelneBex.Ant;
 using System.Data;
 using MelneBex.Forms;
 using NPOI.Util;

@@ -21,6 +21,7 @@ using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
 using GMap.NET.WindowsForms.Markers;
 using GMap.NET;
+using GMap.NET.MapProviders;
 using Newtonsoft.Json.Linq;
 using GMap.NET.WindowsForms;
 using static MelneBex.Ant;

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace MelneBex.Tests
+{
+    public class ConnectionTests
+    {
+        [Fact]
+        public void OpeningThePortConnectsAtLevelOneAndShowsLiveData()
+        {
+            using (var s = new BoardSession())
+            {
+                Assert.Equal("1", s.Get<Label>("lb_CurrAuthLv").Text);
+                Assert.Equal("关闭串口", s.Get<Button>("Open_port").Text);
+                Assert.False(s.Get<ComboBox>("cmb_port").Enabled);
+                Assert.NotEqual("", s.Get<TextBox>("txt_SocId").Text);
+                s.Assert(() => s.Get<Label>("lbl_zy").Text.EndsWith("V"), "pack voltage shown");
+                s.Assert(() => s.Get<DataGridView>("dgv_CellList").Rows.Count == 4, "16 cells in 4 rows");
+                Assert.StartsWith("01:", (string)s.Get<DataGridView>("dgv_CellList").Rows[0].Cells[0].Value);
+
+                s.Click("Open_port_Click");
+                Assert.False(s.Get<System.IO.Ports.SerialPort>("serialPort1").IsOpen);
+                Assert.Equal("打开串口", s.Get<Button>("Open_port").Text);
+                Assert.True(s.Get<ComboBox>("cmb_port").Enabled);
+            }
+        }
+
+        [Fact]
+        public void ReceivePathDropsAFrameWithABadCrcAndKeepsTheNextOne()
+        {
+            using (var s = new BoardSession(connect: false))
+            {
+                byte[] bad = Helper.WriteData(4096, 2, 0x14, new byte[] { 1, 2 });
+                bad[bad.Length - 3] ^= 0xFF;
+                byte[] good = Helper.WriteData(4096, 2, 0x14, new byte[] { 7, 9 });
+                var buffer = s.Get<List<byte>>("receiveBuffer");
+                buffer.AddRange(bad);
+                buffer.AddRange(good.Take(5));
+                Assert.Null(s.Call("NextFrame"));
+                buffer.AddRange(good.Skip(5));
+                var frame = (byte[])s.Call("NextFrame");
+                Assert.Equal(new byte[] { 7, 9 }, new[] { frame[6], frame[7] });
+                s.Call("DispatchFrame", frame);
+                Assert.Equal("7.9", s.Get<TextBox>("txt_sysid2").Text);
+            }
+        }
+    }
+}
