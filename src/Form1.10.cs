@@ -554,13 +554,13 @@ namespace MelneBex
         private void PackSysInfoRequest() {
             // Sending is blocked until PackSysInfoResponse sets bSendAvailable back to true.
             bSendAvailable = false;
-            // This read uses function code 0x05 and the second uses 0x02. Each response is
-            // dispatched by its own code.
-            SendByte(Helper.ReadData(0, 40, 0x05));
+            // This read uses function code 0x02 and the second uses 0x05. Each response is
+            // dispatched by its own code; the pack ID (262) is in place before PackSysInfoResponse.
+            SendByte(Helper.ReadData(262, 32, 0x02));
             // The pause spaces the two read requests so the pack can reply to the first. It blocks
             // the calling thread for 250 ms.
             Thread.Sleep(250);
-            SendByte(Helper.ReadData(262, 32, 0x02));
+            SendByte(Helper.ReadData(0, 40, 0x05));
         }
 
         private void PackSysInfoResponse(byte[] dataBuf) {

@@ -617,6 +617,7 @@ namespace MelneBex
                     break;
                 case 6:
                     btn_xtcs_All_read_Click(null, null);
+                    new Thread(PackSysInfoRequest).Start();
                     break;
                 case 7:
                     //其他配置-全部读
