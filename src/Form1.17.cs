@@ -91,6 +91,7 @@ namespace MelneBex
             }
             InitGMapForm();
             InitGprsDataForm();
+            strPassword5 = Helper.GetAppConfig("PwdAuthLv5");
             receive_timer2.Start();
         }
 

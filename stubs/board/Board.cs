@@ -13,8 +13,7 @@ namespace BoardStandIn
     /// progress.
     /// Access: parameter and cellular writes and commands need level 1 (the passwords at
     /// 330..373 level 3); a right password (function 0x23 at 330/338/346/354/362) sets the level.
-    /// btn_SetLv1Auth_Click sends the same frame as the login (0x23 at 330), so it is answered as
-    /// a login; a password is changed by a parameter write (0x22) at its address.
+    /// A password is changed by a parameter write (0x22) at its address (btn_SetLv1Auth_Click ...).
     /// Results: 0x00 ok, 0x0A for writes to the pack block 152..297 and for presets (they take
     /// effect once saved with action 7), 0x01 level too low, 0x02/0x03 out of range, 0x04 bad
     /// address or action, 0x05 wrong password, 0x0B past the last log record.
