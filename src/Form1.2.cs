@@ -584,9 +584,10 @@ namespace MelneBex
                         }
                         break;
                     case 0x0b:
-                        // Code 0x0b ends the system-log upload and does not touch the batch
-                        // status.
+                        // Code 0x0b (past the last record) ends the system-log upload and the
+                        // page read, and does not touch the batch status.
                         bUploadSyslog = false;
+                        syslog_timer.Stop();
                         if (AntDict.ErrorType.ContainsKey(iret))
                             result = AntDict.ErrorType[iret];
                         else
