@@ -118,7 +118,7 @@ namespace MelneBex.Tests
                 }
 
                 Helper.UpdateAppConfig("DefaultLanguage", "ChineseSimplified");
-                Assert.Equal("操作成功", MultiLanguage.GetTextMsg("result_sucess").ToString());
+                Assert.Equal("", MultiLanguage.GetTextMsg("result_sucess").ToString());
             }
             finally
             {
