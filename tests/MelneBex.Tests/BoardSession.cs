@@ -11,7 +11,7 @@ namespace MelneBex.Tests
     /// </summary>
     public sealed class BoardSession : IDisposable
     {
-        public const string Port = "/dev/ttyUSB0";
+        public static readonly string Port = Environment.GetEnvironmentVariable("MELNEBEX_TTY") ?? "/dev/ttyUSB0";
         public readonly Form1 Form;
 
         public BoardSession(bool connect = true)
