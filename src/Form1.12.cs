@@ -628,6 +628,7 @@ namespace MelneBex
                     break;
                 case 9:
                     InitGprsParamForm();
+                    SendByte(Helper.ReadData(0, 96, 6));
                     break;
                 case 10:
                     InitBatchSet();

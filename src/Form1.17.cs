@@ -166,6 +166,8 @@ namespace MelneBex
             if (!serialPort1.IsOpen)
                 return;
             SendByte(Helper.ReadData(0, 0xBE, 1));
+            if (tabControl1.SelectedIndex == 9)
+                SendByte(Helper.ReadData(0, 96, 6));
             UpdConnectStatus(1);
         }
 

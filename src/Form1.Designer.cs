@@ -12385,7 +12385,6 @@ namespace MelneBex
             this.mapControl1.Name = "mapControl1";
             this.mapControl1.Size = new System.Drawing.Size(820, 300);
             this.mapControl1.TabIndex = 15;
-            this.mapControl1.MouseClick += new System.Windows.Forms.MouseEventHandler(this.mapControl1_MouseClick);
             // 
             // sec_p9_30
             // 
