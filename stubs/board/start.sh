@@ -5,10 +5,16 @@
 #                               until both are up and prints the LD_PRELOAD value for the program
 #   stubs/board/start.sh stop   stops the board and socat
 # PIDs and logs: /tmp/melnebex-board/{socat,board}.{pid,log}. Starting again replaces a running pair.
+# MELNEBEX_TTY picks another line (e.g. /dev/ttyUSB2): its far end is then /tmp/ttyBMS-ttyUSB2 and
+# its state dir /tmp/melnebex-board-ttyUSB2 (MELNEBEX_BOARD_DIR overrides the state dir).
 set -e
 here="$(cd "$(dirname "$0")" && pwd)"
 shim="$here/build/ptyshim.so"
-run=/tmp/melnebex-board
+tty="${MELNEBEX_TTY:-/dev/ttyUSB0}"
+suffix=""
+[ "$tty" = /dev/ttyUSB0 ] || suffix="-$(basename "$tty")"
+far="/tmp/ttyBMS$suffix"
+run="${MELNEBEX_BOARD_DIR:-/tmp/melnebex-board$suffix}"
 
 stop()
 {
@@ -36,16 +42,16 @@ mkdir -p "$run" "$here/build"
 gcc -shared -fPIC -O2 -o "$shim" "$here/ptyshim.c" -ldl
 dotnet build "$here/Board.csproj" -nologo -v q >"$run/build.log" 2>&1 || { cat "$run/build.log"; exit 1; }
 
-socat -d -d pty,raw,echo=0,link=/dev/ttyUSB0 pty,raw,echo=0,link=/tmp/ttyBMS </dev/null >"$run/socat.log" 2>&1 &
+socat -d -d pty,raw,echo=0,link="$tty" pty,raw,echo=0,link="$far" </dev/null >"$run/socat.log" 2>&1 &
 echo $! >"$run/socat.pid"
 for _ in $(seq 100); do
-    [ -e /dev/ttyUSB0 ] && [ -e /tmp/ttyBMS ] && break
+    [ -e "$tty" ] && [ -e "$far" ] && break
     sleep 0.1
 done
-[ -e /dev/ttyUSB0 ] || { cat "$run/socat.log"; stop; echo "line did not come up" >&2; exit 1; }
+[ -e "$tty" ] || { cat "$run/socat.log"; stop; echo "line did not come up" >&2; exit 1; }
 
 : >"$run/board.log"
-LD_PRELOAD="$shim" mono "$here/bin/Debug/net48/Board.exe" /tmp/ttyBMS </dev/null >"$run/board.log" 2>&1 &
+LD_PRELOAD="$shim" mono "$here/bin/Debug/net48/Board.exe" "$far" </dev/null >"$run/board.log" 2>&1 &
 board=$!
 echo $board >"$run/board.pid"
 for _ in $(seq 200); do
@@ -62,5 +68,5 @@ if ! grep -q "listening" "$run/board.log"; then
 fi
 
 grep "password" "$run/board.log"
-echo "line /dev/ttyUSB0 <-> /tmp/ttyBMS and board up; log: $run/board.log"
+echo "line $tty <-> $far and board up; log: $run/board.log"
 echo "LD_PRELOAD=$shim"

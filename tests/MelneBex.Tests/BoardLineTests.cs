@@ -42,7 +42,7 @@ namespace MelneBex.Tests
 
         private static SerialPort Open()
         {
-            var port = new SerialPort("/dev/ttyUSB0", 115200);
+            var port = new SerialPort(BoardSession.Port, 115200);
             port.Open();
             port.DiscardInBuffer();
             return port;

@@ -6,12 +6,13 @@ using System.Windows.Forms;
 namespace MelneBex.Tests
 {
     /// <summary>
-    /// Test helper: the main window connected to the board stand-in on /dev/ttyUSB0 (started by .ci/run,
-    /// see README), driven through the window's own handlers, with the message loop pumped by hand.
+    /// Test helper: the main window connected to the board stand-in on Port (env MELNEBEX_TTY, default
+    /// /dev/ttyUSB0; started by .ci/run, see README), driven through the window's own handlers, with the
+    /// message loop pumped by hand.
     /// </summary>
     public sealed class BoardSession : IDisposable
     {
-        public const string Port = "/dev/ttyUSB0";
+        public static readonly string Port = Environment.GetEnvironmentVariable("MELNEBEX_TTY") ?? "/dev/ttyUSB0";
         public readonly Form1 Form;
 
         public BoardSession(bool connect = true)
