@@ -5,16 +5,16 @@
 #                               until both are up and prints the LD_PRELOAD value for the program
 #   stubs/board/start.sh stop   stops the board and socat
 # PIDs and logs: /tmp/melnebex-board/{socat,board}.{pid,log}. Starting again replaces a running pair.
-# MELNEBEX_TTY picks another line (e.g. /dev/ttyUSB2): its far end is then /tmp/ttyBMS-ttyUSB2 and
-# its state dir /tmp/melnebex-board-ttyUSB2 (MELNEBEX_BOARD_DIR overrides the state dir).
+# MELNEBEX_TTY=/dev/ttyUSBn gives a line of its own (far end /tmp/ttyBMS-ttyUSBn, state in
+# /tmp/melnebex-board-ttyUSBn), so several lines and boards can run side by side.
 set -e
 here="$(cd "$(dirname "$0")" && pwd)"
 shim="$here/build/ptyshim.so"
 tty="${MELNEBEX_TTY:-/dev/ttyUSB0}"
 suffix=""
 [ "$tty" = /dev/ttyUSB0 ] || suffix="-$(basename "$tty")"
+run="/tmp/melnebex-board$suffix"
 far="/tmp/ttyBMS$suffix"
-run="${MELNEBEX_BOARD_DIR:-/tmp/melnebex-board$suffix}"
 
 stop()
 {
@@ -42,7 +42,7 @@ mkdir -p "$run" "$here/build"
 gcc -shared -fPIC -O2 -o "$shim" "$here/ptyshim.c" -ldl
 dotnet build "$here/Board.csproj" -nologo -v q >"$run/build.log" 2>&1 || { cat "$run/build.log"; exit 1; }
 
-socat -d -d pty,raw,echo=0,link="$tty" pty,raw,echo=0,link="$far" </dev/null >"$run/socat.log" 2>&1 &
+socat -d -d pty,raw,echo=0,link=$tty pty,raw,echo=0,link=$far </dev/null >"$run/socat.log" 2>&1 &
 echo $! >"$run/socat.pid"
 for _ in $(seq 100); do
     [ -e "$tty" ] && [ -e "$far" ] && break

@@ -6,9 +6,8 @@ using System.Windows.Forms;
 namespace MelneBex.Tests
 {
     /// <summary>
-    /// Test helper: the main window connected to the board stand-in on Port (env MELNEBEX_TTY, default
-    /// /dev/ttyUSB0; started by .ci/run, see README), driven through the window's own handlers, with the
-    /// message loop pumped by hand.
+    /// Test helper: the main window connected to the board stand-in on /dev/ttyUSB0 (started by .ci/run,
+    /// see README), driven through the window's own handlers, with the message loop pumped by hand.
     /// </summary>
     public sealed class BoardSession : IDisposable
     {
