@@ -79,7 +79,6 @@ namespace MelneBex
         private void Form1_Load(object sender, EventArgs e)
         {
             Search_port_Click(null, null);
-            cmb_botelv.Items.AddRange(new object[] { "9600", "19200", "38400", "57600", "115200" });
             cmb_botelv.SelectedIndex = 0;
             if (MultiLanguage.GetDefaultLanguage() == "English")
             {

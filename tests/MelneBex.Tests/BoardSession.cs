@@ -18,9 +18,7 @@ namespace MelneBex.Tests
         {
             Form = new Form1();
             var handle = Form.Handle;
-            var rates = Get<ComboBox>("cmb_botelv");
-            rates.Items.Add("9600");
-            rates.SelectedIndex = 0;
+            Get<ComboBox>("cmb_botelv").SelectedIndex = 0;
             Get<ComboBox>("cmb_port").Items.Add(Port);
             Get<ComboBox>("cmb_port").SelectedIndex = 0;
             Get<System.Windows.Forms.Timer>("receive_timer2").Start();
