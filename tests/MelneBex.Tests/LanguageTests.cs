@@ -24,7 +24,7 @@ namespace MelneBex.Tests
                     s.Form.Show();
                     Assert.True(s.Get<RadioButton>("rbEnglish").Checked);
                     Assert.Equal("Voltage", s.Get<TabPage>("tabPage2").Text);
-                    Assert.Equal("Cell OV protection (V)", s.Get<Label>("cap_txt_CELL_OV_Protect").Text);
+                    Assert.Equal("Cell OV protection (V)", s.Form.Controls.Find("cap_txt_CELL_OV_Protect", true)[0].Text);
                     s.Get<TextBoxRegex>("txt_SPBaudRate1").Text = "x";
                     s.Click("button1_Click");
                     FrmTips tip = null;
