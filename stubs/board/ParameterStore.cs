@@ -50,6 +50,12 @@ namespace BoardStandIn
             { 68, -40, 20, 1 },     // charge low temperature protect
             { 72, -40, 20, 1 },     // discharge low temperature protect
             { 154, 1, 32, 0 },      // cell count
+            { 92, -40, 20, 1 },     // charge low temperature warning (C)
+            { 104, 10, 5000, 0 },   // charge overcurrent protect (0.1 A)
+            { 174, 1500, 4500, 0 }, // cell voltage at SOC 100% (mV)
+            { 300, 10, 3600, 0 },   // auto standby time (s)
+            { 382, 0, 16, 0 },      // sub-machine count
+            { 608, 1, 32, 0 },      // max cell count of the collector
         };
 
         // Cell type key (AntDict.BatteryType), then mV: OV, OV recover, OV2, OV2 recover, UV,
