@@ -112,6 +112,14 @@ namespace MelneBex
             SetParam(list, 132, 2, "SOC一级告警", "1");
             SetParam(list, 134, 2, "SOC二级告警", "1");
 
+            //均衡参数
+            SetParam(list, 136, 2, "均衡极限电压", "1000");
+            SetParam(list, 138, 2, "均衡起控电压", "1000");
+            SetParam(list, 140, 2, "均衡启动压差", "1000");
+            SetParam(list, 142, 2, "均衡结束压差", "1000");
+            SetParam(list, 144, 2, "均衡电流", "1");
+            SetParam(list, 146, 2, "均衡充电电流", "10");
+
             //电池包参数
             SetParam(list, 152, 2, "电芯类型", "1");
             SetParam(list, 154, 2, "电池串数", "1");
