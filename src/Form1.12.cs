@@ -627,7 +627,7 @@ namespace MelneBex
                     button2_Click(null, null);
                     break;
                 case 9:
-                    InitGprsParamForm();
+                    btn_gprs_All_read_Click(null, null);
                     break;
                 case 10:
                     InitBatchSet();

@@ -651,6 +651,9 @@ namespace MelneBex
 
         private void btn_gprs_All_read_Click(object sender, EventArgs e)
         {
+            InitGprsParamForm();
+            this.SendByte(Helper.ReadData(0, 164, 7));
+            this.SendByte(Helper.ReadData(164, 164, 7));
         }
         private void button11_Click(object sender, EventArgs e)
         {

@@ -214,8 +214,7 @@ namespace MelneBex
         }
 
         /// <summary>
-        /// This is the same parse as AntProtocol_RxBufParam, but it accepts only type 0x17 and
-        /// never sets StartPoint.
+        /// This is the same parse as AntProtocol_RxBufParam, but it accepts only type 0x17.
         /// </summary>
         public Pack_ParamInfo AntProtocol_RxBufGprsParam(byte[] dataBuf)
         {
@@ -231,6 +230,7 @@ namespace MelneBex
                 add = (ushort)((add << 8) + dataBuf[3]);
                 byte len = dataBuf[5];
                 ushort[] buffer16 = new ushort[256];
+                rtn_paramInfo.StartPoint = add / 2;
                 for (int i = 0; i < len; i += 2)
                 {
                     ushort temp = dataBuf[i + 7];
