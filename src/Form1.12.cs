@@ -628,6 +628,7 @@ namespace MelneBex
                     break;
                 case 9:
                     btn_gprs_All_read_Click(null, null);
+                    SendByte(Helper.ReadData(0, 96, 6));
                     break;
                 case 10:
                     InitBatchSet();
