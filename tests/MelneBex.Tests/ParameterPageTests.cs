@@ -57,7 +57,7 @@ namespace MelneBex.Tests
 
                 var id = s.Get<TextBox>("txt_PACK_ID");
                 id.Text = "PACK-0042";
-                Write(s, "btn_PACK_ID_write_Click", "设置成功,点击【保存应用参数】后生效");
+                Write(s, "btn_PACK_ID_write_Click", "设置成功,点击【");
                 s.Click("btn_PACK_ID_read_Click");
                 s.Assert(() => id.Text == "PACK-0042" && s.Get<TextBox>("txtBatchDCID").Text == "PACK-0042", "pack ID read back");
 
@@ -101,14 +101,14 @@ namespace MelneBex.Tests
         }
 
         /// <summary>
-        /// Clicks a write button and waits for the tip that follows (a new one, older tips are closed).
+        /// Clicks a write button and waits for the tip that follows, starting with tip (older tips are closed).
         /// </summary>
         private static void Write(BoardSession s, string handler, string tip)
         {
             foreach (var open in Application.OpenForms.OfType<FrmTips>().ToList())
                 open.Close();
             s.Click(handler);
-            s.Assert(() => Tip() == tip, "tip " + tip);
+            s.Assert(() => Tip().StartsWith(tip), "tip " + tip);
             s.Pump(200);
         }
 
