@@ -935,7 +935,7 @@ namespace MelneBex
             this.rbChineseSimplified = new RadioButton { Name = "rbChineseSimplified", AutoSize = true, Location = new Point(3, 6), Text = "简体中文" };
             this.rbEnglish = new RadioButton { Name = "rbEnglish", AutoSize = true, Location = new Point(100, 6), Text = "English" };
             this.statusStrip1 = new StatusStrip { Name = "statusStrip1" };
-            this.tssl_lamp = new ToolStripStatusLabel { Name = "tssl_lamp", ImageScaling = ToolStripItemImageScaling.None, Size = new Size(20, 17) };
+            this.tssl_lamp = new ToolStripStatusLabel { Name = "tssl_lamp", Size = new Size(20, 17) };
             this.tts_conect_status = new ToolStripStatusLabel { Name = "tts_conect_status", Size = new Size(66, 17), Text = "断开连接" };
             this.tss_cap_softversion = new ToolStripStatusLabel { Name = "tss_cap_softversion", Size = new Size(80, 17), Text = "软件版本:" };
             this.tss_softversion = new ToolStripStatusLabel { Name = "tss_softversion", Size = new Size(60, 17), Text = "" };
