@@ -628,7 +628,8 @@ namespace MelneBex
                     button2_Click(null, null);
                     break;
                 case 9:
-                    InitGprsParamForm();
+                    btn_gprs_All_read_Click(null, null);
+                    SendByte(Helper.ReadData(0, 96, 6));
                     break;
                 case 10:
                     InitBatchSet();

@@ -5,14 +5,16 @@
 #                               until both are up and prints the LD_PRELOAD value for the program
 #   stubs/board/start.sh stop   stops the board and socat
 # PIDs and logs: /tmp/melnebex-board/{socat,board}.{pid,log}. Starting again replaces a running pair.
-# MELNEBEX_TTY=/dev/ttyUSB<N> serves another line (board end and PIDs/logs in /tmp/melnebex-board-ttyUSB<N>).
+# MELNEBEX_TTY=/dev/ttyUSBn gives a line of its own (far end /tmp/ttyBMS-ttyUSBn, state in
+# /tmp/melnebex-board-ttyUSBn), so several lines and boards can run side by side.
 set -e
 here="$(cd "$(dirname "$0")" && pwd)"
 shim="$here/build/ptyshim.so"
 tty="${MELNEBEX_TTY:-/dev/ttyUSB0}"
-run="/tmp/melnebex-board${MELNEBEX_TTY:+-${tty##*/}}"
-far="${MELNEBEX_TTY:+$run/ttyBMS}"
-far="${far:-/tmp/ttyBMS}"
+suffix=""
+[ "$tty" = /dev/ttyUSB0 ] || suffix="-$(basename "$tty")"
+run="/tmp/melnebex-board$suffix"
+far="/tmp/ttyBMS$suffix"
 
 stop()
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace MelneBex.Tests
 {
     /// <summary>
-    /// Test helper: the main window connected to the board stand-in on /dev/ttyUSB0 or $MELNEBEX_TTY (started by .ci/run,
+    /// Test helper: the main window connected to the board stand-in on /dev/ttyUSB0 (started by .ci/run,
     /// see README), driven through the window's own handlers, with the message loop pumped by hand.
     /// </summary>
     public sealed class BoardSession : IDisposable
@@ -18,9 +18,7 @@ namespace MelneBex.Tests
         {
             Form = new Form1();
             var handle = Form.Handle;
-            var rates = Get<ComboBox>("cmb_botelv");
-            rates.Items.Add("9600");
-            rates.SelectedIndex = 0;
+            Get<ComboBox>("cmb_botelv").SelectedIndex = 0;
             Get<ComboBox>("cmb_port").Items.Add(Port);
             Get<ComboBox>("cmb_port").SelectedIndex = 0;
             Get<System.Windows.Forms.Timer>("receive_timer2").Start();
