@@ -24,14 +24,16 @@ namespace MelneBex.Tests
         }
 
         [Fact]
-        public void StatisticsPageShowsTheBoardsCountersAndClearingZeroesThem()
+        public void StatisticsPageShowsTheFactoryPackIdAndTheBoardsCountersAndClearingZeroesThem()
         {
             using (var s = new BoardSession())
             {
+                s.Click("btn_ReturnFactorySet_Click");
+                s.Assert(() => Tip() == "正常", "factory values restored");
                 var tabs = s.Get<TabControl>("tabControl1");
                 tabs.SelectedIndex = 6;
                 s.Click("tabControl1_SelectedIndexChanged");
-                s.Assert(() => s.Get<Label>("lb_PACK_ID").Text == "LFP16S100AH-0001", "pack ID shown");
+                s.Assert(() => s.Get<Label>("lb_PACK_ID").Text == "LFP16S100AH-0001", "factory pack ID shown");
                 Assert.NotEqual("0", s.Get<TextBox>("txt_Pack_CH_NUM").Text);
                 s.Click("btn_ClearDefendTimes_Click");
                 s.Assert(() => Tip() == "正常", "counters cleared");
