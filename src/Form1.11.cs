@@ -371,7 +371,7 @@ namespace MelneBex
                     return;
                 }
                 byte[] bPassword = System.Text.Encoding.Default.GetBytes((strPwd.ToString() + '\0'));
-                byte[] datas = Helper.WriteData(330, 8, 34, bPassword);
+                byte[] datas = Helper.WriteData(330, 8, 35, bPassword);
 
                 // Polling is stopped before the write so that a poll frame cannot interleave with
                 // it. The sleeps block the UI thread.
@@ -433,7 +433,7 @@ namespace MelneBex
                 }
 
                 byte[] bPassword = System.Text.Encoding.Default.GetBytes((strPwd.ToString() + '\0'));
-                byte[] datas = Helper.WriteData(338, 8, 34, bPassword);
+                byte[] datas = Helper.WriteData(338, 8, 35, bPassword);
 
                 if (this.send_bms_timer2 != null)
                     this.send_bms_timer2.Stop();
@@ -488,7 +488,7 @@ namespace MelneBex
                 }
 
                 byte[] bPassword = System.Text.Encoding.Default.GetBytes((strPwd.ToString() + '\0'));
-                byte[] datas = Helper.WriteData(346, 8, 34, bPassword);
+                byte[] datas = Helper.WriteData(346, 8, 35, bPassword);
 
                 if (this.send_bms_timer2 != null)
                     this.send_bms_timer2.Stop();
@@ -546,7 +546,7 @@ namespace MelneBex
                 }
 
                 byte[] bPassword = System.Text.Encoding.Default.GetBytes((strPwd.ToString() + '\0'));
-                byte[] datas = Helper.WriteData(354, 8, 34, bPassword);
+                byte[] datas = Helper.WriteData(354, 8, 35, bPassword);
 
                 if (this.send_bms_timer2 != null)
                     this.send_bms_timer2.Stop();
@@ -601,7 +601,7 @@ namespace MelneBex
                 }
 
                 byte[] bPassword = System.Text.Encoding.Default.GetBytes((strPwd.ToString() + '\0'));
-                byte[] datas = Helper.WriteData(362, 12, 34, bPassword);
+                byte[] datas = Helper.WriteData(362, 12, 35, bPassword);
 
                 if (this.send_bms_timer2 != null)
                     this.send_bms_timer2.Stop();

@@ -8,6 +8,7 @@ using System.IO.Ports;
 using System.Text;
 using System.Windows.Forms;
 using System.Data.SqlClient;
+using System.Windows;
 using System.Runtime.Remoting.Messaging;
 
 using System.IO.Compression;

@@ -91,6 +91,15 @@ namespace MelneBex
             InitGMapForm();
             InitGprsDataForm();
             strPassword5 = Helper.GetAppConfig("PwdAuthLv5");
+            TextBoxRegex[] authBoxes = { txt_lv1Auth, txt_lv2Auth, txt_lv3Auth, txt_lv4Auth, txt_lv5Auth };
+            for (int i = 0; i < authBoxes.Length; i++)
+            {
+                string stored = Helper.GetAppConfig("PwdAuthLv" + (i + 1));
+                if (stored != "")
+                {
+                    authBoxes[i].Text = stored;
+                }
+            }
             receive_timer2.Start();
         }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Web;
 
+using System.Windows;
 using System.Windows.Forms;
 using GMap.NET;
 using GMap.NET.MapProviders;
@@ -584,10 +585,9 @@ namespace MelneBex
                         }
                         break;
                     case 0x0b:
-                        // Code 0x0b (past the last record) ends the system-log upload and the
-                        // page read, and does not touch the batch status.
+                        // Code 0x0b ends the system-log upload and does not touch the batch
+                        // status.
                         bUploadSyslog = false;
-                        syslog_timer.Stop();
                         if (AntDict.ErrorType.ContainsKey(iret))
                             result = AntDict.ErrorType[iret];
                         else

@@ -963,10 +963,9 @@ namespace MelneBex
             // The clearing must happen before the request is sent, otherwise it could wipe values
             // that arrive in the reply.
             ClearXtcsText();
-            // The bulk read starts at 298, the first register on this page, and asks for 80 in one
-            // request instead of one register at a time: the registers up to 329 and the five
-            // passwords at 330..373 that ClearXtcsText has just emptied.
-            byte[] buffer = Helper.ReadData(298, 80, 2);
+            // The bulk read starts at 298, the first register on this page, and asks for 32 in one
+            // request instead of one register at a time.
+            byte[] buffer = Helper.ReadData(298, 32, 2);
             SendByte(buffer);
         }
     }

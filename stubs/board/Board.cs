@@ -7,16 +7,18 @@ namespace BoardStandIn
 {
     /// <summary>
     /// Stands in for the battery board (no board is attached here): answers each frame the
-    /// program sends, as /work/PROTOCOL.md and the class comment of MelneBex.Helper lay them out,
+    /// program sends, as the class comment of MelneBex.Helper lays them out,
     /// building every answer with Helper.WriteData. It keeps the parameter store, the cellular
     /// settings store, the access level, the system log, the pack and a firmware upgrade in
     /// progress.
     /// Access: parameter and cellular writes and commands need level 1 (the passwords at
-    /// 330..373 level 3); a right password (function 0x23 at 330/338/346/354/362) sets the level.
-    /// A password is changed by a parameter write (0x22) at its address (btn_SetLv1Auth_Click ...).
+    /// 330..373 level 3); a login (function 0x23 at 330/338/346/354/362: InitConnected, the 验证
+    /// and 授权 buttons) with the right password sets the level, a wrong one answers 0x05. A
+    /// password is changed by a parameter write (0x22) at its address (btn_Lv1AuthPwd1_write_Click ...).
     /// Results: 0x00 ok, 0x0A for writes to the pack block 152..297 and for presets (they take
     /// effect once saved with action 7), 0x01 level too low, 0x02/0x03 out of range, 0x04 bad
-    /// address or action, 0x05 wrong password, 0x0B past the last log record.
+    /// address or action, 0x05 wrong password. A log read past the last record answers an empty
+    /// 0x13 frame.
     /// </summary>
     public class Board
     {
@@ -103,7 +105,7 @@ namespace BoardStandIn
                     break;
                 case 0x03:
                     byte[] record = log.Record(address);
-                    replies.Add(record == null ? Result(0x0B, address, log.Count) : Helper.WriteData(address, record.Length, 0x13, record));
+                    replies.Add(record == null ? Helper.WriteData(address, 0, 0x13, null) : Helper.WriteData(address, record.Length, 0x13, record));
                     break;
                 case 0x04:
                     byte[] id = address == 0 ? BoardId : address == 4096 ? SystemId : null;

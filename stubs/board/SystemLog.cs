@@ -5,18 +5,13 @@ namespace BoardStandIn
 {
     /// <summary>
     /// Stands in for the battery board (no board is attached here): its system log. Each record is
-    /// laid out as PROTOCOL.md SYSLOG: u16 number, u32 run time (ms), u8 event type (row of
+    /// laid out as Helper.GetPack_SysLog reads it: u16 number, u32 run time (ms), u8 event type (row of
     /// AntDict.SyslogEventType), u8 reserved, u32 item mask (bit k = row k of
     /// AntDict.SyslogDataItem), then one s32 per present item in ascending k.
     /// </summary>
     public class SystemLog
     {
         private readonly List<byte[]> records = new List<byte[]>();
-
-        public int Count
-        {
-            get { return records.Count; }
-        }
 
         /// <summary>
         /// Appends a record; items[k] is the raw value of item k, null when absent.

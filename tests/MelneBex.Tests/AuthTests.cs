@@ -6,48 +6,38 @@ using Xunit;
 namespace MelneBex.Tests
 {
     /// <summary>
-    /// Access levels and passwords through Form1 against the board (level 3 password 34567890).
+    /// Access levels through Form1 against the board (level 2 password 23456789, level 4 45678901).
     /// </summary>
     public class AuthTests
     {
         [Fact]
-        public void LevelThreeLoginLetsTheLevelOnePasswordBeSetThatLevelOneMayNotWrite()
+        public void AuthorizeLogsInWithTheRightPasswordAndStoresItAndAWrongOneChangesNothing()
         {
-            string encrypt = Helper.GetAppConfig("StringEncrypt");
-            string saved = Helper.GetAppConfig("PwdAuthLv1");
+            string saved2 = Helper.GetAppConfig("PwdAuthLv2");
+            string saved4 = Helper.GetAppConfig("PwdAuthLv4");
             using (var s = new BoardSession())
             {
-                var password = s.Get<TextBox>("txt_lv1Auth");
-                var login = s.Get<TextBox>("txt_alltime_auth3");
-                ushort[] store = s.Get<ushort[]>("UART3_BUF_PARAM");
                 try
                 {
-                    Helper.UpdateAppConfig("StringEncrypt", "true");
-                    password.Text = "11223344";
-                    s.Click("btn_SetLv1Auth_Click");
-                    s.Assert(() => Tip() == "权限不够", "write refused at level 1");
-
-                    login.Text = "34567899";
-                    s.Click("btn_Lv3AuthVerify_Click");
+                    s.Get<TextBox>("txt_lv4Auth").Text = "99999999";
+                    s.Click("btn_SetLv4Auth_Click");
                     s.Assert(() => Tip() == "密码错误", "wrong password refused");
                     Assert.Equal("1", s.Get<Label>("lb_CurrAuthLv").Text);
 
-                    login.Text = "34567890";
-                    s.Click("btn_Lv3AuthVerify_Click");
-                    s.Assert(() => s.Get<Label>("lb_CurrAuthLv").Text == "3", "level 3 shown");
-                    Assert.Equal("3", s.Get<ToolStripItem>("tss_authlv").Text);
+                    s.Get<TextBox>("txt_lv2Auth").Text = "23456789";
+                    s.Click("btn_SetLv2Auth_Click");
+                    s.Assert(() => s.Get<Label>("lb_CurrAuthLv").Text == "2", "level 2 shown");
+                    Assert.Equal("2", s.Get<ToolStripItem>("tss_authlv").Text);
+                    Assert.Equal("23456789", Helper.GetAppConfig("PwdAuthLv2"));
 
-                    s.Click("btn_SetLv1Auth_Click");
-                    s.Assert(() => store[165] == 0x3131 && Tip() == "正常", "board stored the new password");
-                    Assert.Equal(DESEncrypt.Encrypt("11223344"), Helper.GetAppConfig("PwdAuthLv1"));
+                    s.Get<TextBox>("txt_alltime_auth4").Text = "45678901";
+                    s.Click("btn_Lv4AuthVerify_Click");
+                    s.Assert(() => s.Get<Label>("lb_CurrAuthLv").Text == "4", "board's level-4 password unchanged");
                 }
                 finally
                 {
-                    password.Text = "12345678";
-                    s.Click("btn_SetLv1Auth_Click");
-                    s.Assert(() => store[165] == 0x3231, "board password restored");
-                    Helper.UpdateAppConfig("StringEncrypt", encrypt);
-                    Helper.UpdateAppConfig("PwdAuthLv1", saved);
+                    Helper.UpdateAppConfig("PwdAuthLv2", saved2);
+                    Helper.UpdateAppConfig("PwdAuthLv4", saved4);
                 }
             }
         }

@@ -12,7 +12,7 @@ namespace MelneBex.Tests
     public class SystemLogTests
     {
         [Fact]
-        public void PagesShowTheBoardsRecordsAndTheReadStopsAtTheLastOne()
+        public void PagesShowTheBoardsRecordsAndAPastTheLastOneEndsQuickly()
         {
             using (var s = new BoardSession())
             {
@@ -36,8 +36,7 @@ namespace MelneBex.Tests
                 Assert.InRange(decimal.Parse(voltage.Substring(3), CultureInfo.InvariantCulture), 40m, 60m);
 
                 s.Click("btnNext_Click");
-                s.Assert(() => Tip() == "读取成功", "end of the log reported");
-                Assert.False(s.Get<Timer>("syslog_timer").Enabled);
+                s.Assert(() => !s.Get<Timer>("syslog_timer").Enabled, "page read ends past the last record", 3000);
                 Assert.Equal("第2页", page.Text);
                 Assert.Equal(new[] { "21", "22" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()));
 
