@@ -3,6 +3,10 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+// Mono's Windows Forms hangs when two test threads run forms at the same time, and the tests share
+// one board, so the test classes run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MelneBex.Tests
 {
     /// <summary>

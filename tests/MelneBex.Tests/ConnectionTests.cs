@@ -28,6 +28,18 @@ namespace MelneBex.Tests
         }
 
         [Fact]
+        public void AutoBaudSearchFindsTheBoardsLineAndConnects()
+        {
+            using (var s = new BoardSession(connect: false))
+            {
+                s.Click("btn_AutoBrate_Click");
+                s.Assert(() => s.Get<Button>("Open_port").Text == "关闭串口" && s.Get<TextBox>("txt_SocId").Text != "", "connected by the search", 60000);
+                Assert.Equal(BoardSession.Port, s.Get<System.IO.Ports.SerialPort>("serialPort1").PortName);
+                Assert.True(s.Get<System.IO.Ports.SerialPort>("serialPort1").IsOpen);
+            }
+        }
+
+        [Fact]
         public void ReceivePathDropsAFrameWithABadCrcAndKeepsTheNextOne()
         {
             using (var s = new BoardSession(connect: false))

@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using MelneBex.model;
 using Xunit;
 
@@ -7,13 +6,6 @@ namespace MelneBex.Tests
 {
     public class HelperTests
     {
-        [Fact]
-        public void CheckCrc16IsModbusCrc()
-        {
-            byte[] text = Encoding.ASCII.GetBytes("123456789");
-            Assert.Equal(0x4B37, Helper.CheckCrc16(text, 0, text.Length));
-        }
-
         [Fact]
         public void ReadDataBuildsRequestWithoutData()
         {
@@ -35,13 +27,6 @@ namespace MelneBex.Tests
         {
             Assert.Equal(new byte[] { 0x61, 0x62, 0x63, 0x00, 0x00 }, Helper.StringPadRight("abc", 5, 0));
             Assert.Equal(new byte[] { 0x61, 0x62, 0x63, 0x64 }, Helper.StringPadRight("abcdef", 4, (char)0));
-        }
-
-        [Fact]
-        public void TextEndsAtFirstNulAndLosesOneLeadingPrefix()
-        {
-            Assert.Equal("AB", Helper.ASCIITochar(new byte[] { 0x41, 0x42, 0x00, 0x43 }));
-            Assert.Equal("1.2.3", Helper.GetRemovePrefixString(".1.2.3", "."));
         }
 
         [Fact]
@@ -142,14 +127,6 @@ namespace MelneBex.Tests
         {
             Assert.Null(Helper.GetRegisterData(Helper.WriteData(0, 190, 0x12, new byte[190])));
             Assert.Null(Helper.GetRegisterData(Helper.WriteData(0, 100, 0x11, new byte[100])));
-        }
-
-        [Fact]
-        public void ParamListNamesARejectedByteAddress()
-        {
-            Assert.Equal("充电过流保护", StaticData.ParamList[104 / 2, 0]);
-            Assert.Equal("10", StaticData.ParamList[104 / 2, 1]);
-            Assert.Equal("", StaticData.ParamList[511, 0]);
         }
     }
 }

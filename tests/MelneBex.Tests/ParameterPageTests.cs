@@ -75,8 +75,9 @@ namespace MelneBex.Tests
             using (var s = new BoardSession())
             {
                 Open(s, 9);
-                s.Assert(() => s.Get<TextBox>("txt_runtimes").Text != "" && s.Get<TextBox>("txt_homeserver_dtuid").Text != "", "cellular page filled on opening");
-                Assert.Equal(s.Get<TextBox>("txt_gprsinfo_hserver").Text, s.Get<GprsDataModel>("gprsData").Home_Server);
+                var server = s.Get<TextBox>("txt_gprsinfo_hserver");
+                s.Assert(() => s.Get<TextBox>("txt_runtimes").Text != "" && server.Text != "" && s.Get<Control>("txt_gprs_IMEINumber").Text == "867530012345678", "cellular page and module information filled on opening");
+                Assert.Equal(server.Text, s.Get<GprsDataModel>("gprsData").Home_Server);
 
                 var port = s.Get<TextBox>("txt_gps_port");
                 port.Text = "8123";
