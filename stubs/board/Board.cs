@@ -104,8 +104,8 @@ namespace BoardStandIn
                     replies.Add(Helper.WriteData(address, len, 0x12, store.Read(address, len)));
                     break;
                 case 0x03:
-                    byte[] record = log.Record(address);
-                    replies.Add(record == null ? Helper.WriteData(address, 0, 0x13, null) : Helper.WriteData(address, record.Length, 0x13, record));
+                    byte[] record = log.Record(address) ?? new byte[0];
+                    replies.Add(Helper.WriteData(address, record.Length, 0x13, record));
                     break;
                 case 0x04:
                     byte[] id = address == 0 ? BoardId : address == 4096 ? SystemId : null;
