@@ -1,6 +1,4 @@
-using System.Linq;
 using System.Windows.Forms;
-using MelneBex.Forms;
 using Xunit;
 
 namespace MelneBex.Tests
@@ -21,7 +19,7 @@ namespace MelneBex.Tests
                 {
                     s.Get<TextBox>("txt_lv4Auth").Text = "99999999";
                     s.Click("btn_SetLv4Auth_Click");
-                    s.Assert(() => Tip() == "密码错误", "wrong password refused");
+                    s.Assert(() => BoardSession.Tip() == "密码错误", "wrong password refused");
                     Assert.Equal("1", s.Get<Label>("lb_CurrAuthLv").Text);
 
                     s.Get<TextBox>("txt_lv2Auth").Text = "23456789";
@@ -40,12 +38,6 @@ namespace MelneBex.Tests
                     Helper.UpdateAppConfig("PwdAuthLv4", saved4);
                 }
             }
-        }
-
-        private static string Tip()
-        {
-            var tip = Application.OpenForms.OfType<FrmTips>().LastOrDefault();
-            return tip == null ? null : tip.Controls["lblMsg"].Text;
         }
     }
 }

@@ -1,18 +1,10 @@
-using System.Linq;
 using System.Windows.Forms;
-using MelneBex.Forms;
 using Xunit;
 
 namespace MelneBex.Tests
 {
     public class BatchWriteTests
     {
-        private static string Tip()
-        {
-            var tip = Application.OpenForms.OfType<FrmTips>().LastOrDefault();
-            return tip == null ? null : tip.Controls["lblMsg"].Text;
-        }
-
         private static ushort ReadWord(BoardSession s, int address)
         {
             var param = s.Get<ushort[]>("UART3_BUF_PARAM");
@@ -28,7 +20,7 @@ namespace MelneBex.Tests
             using (var s = new BoardSession())
             {
                 s.Click("btnBatchWrite_Click");
-                Assert.Equal("请选择要设置的参数类别！", Tip());
+                Assert.Equal("请选择要设置的参数类别！", BoardSession.Tip());
 
                 var param = s.Get<ushort[]>("UART3_BUF_PARAM");
                 param[0] = param[700 / 2] = 0xFFFF;
@@ -44,7 +36,7 @@ namespace MelneBex.Tests
                 s.Click("btnBatchWrite_Click");
                 Assert.False(s.Get<Button>("btnBatchWrite").Enabled);
                 s.Assert(() => s.Get<Button>("btnBatchWrite").Enabled, "batch ends");
-                Assert.Equal("批量设置成功", Tip());
+                Assert.Equal("批量设置成功", BoardSession.Tip());
                 Assert.False(s.Get<bool>("bBatchWrite"));
                 Assert.Equal("5", s.Form.CurrentAuthLevel);
                 Assert.Equal(120, ReadWord(s, 144));
@@ -64,7 +56,7 @@ namespace MelneBex.Tests
                 s.Get<CheckBox>("cbbQTCS").Checked = true;
                 s.Click("btnBatchWrite_Click");
                 s.Assert(() => s.Get<Button>("btnBatchWrite").Enabled, "batch ends");
-                Assert.Equal("批量设置失败：电压参数", Tip());
+                Assert.Equal("批量设置失败：电压参数", BoardSession.Tip());
                 Assert.False(s.Get<bool>("bBatchWrite"));
                 Assert.NotEqual(2200, ReadWord(s, 378));
             }

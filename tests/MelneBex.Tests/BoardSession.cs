@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -73,6 +74,13 @@ namespace MelneBex.Tests
                 Application.DoEvents();
                 Thread.Sleep(5);
             } while (DateTime.Now < end);
+        }
+
+        /// <summary>The text of the newest FrmTips, null when none is open.</summary>
+        public static string Tip()
+        {
+            var tip = Application.OpenForms.OfType<MelneBex.Forms.FrmTips>().LastOrDefault();
+            return tip == null ? null : tip.Controls["lblMsg"].Text;
         }
 
         private static FieldInfo Field(string name)

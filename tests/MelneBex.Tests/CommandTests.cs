@@ -1,6 +1,4 @@
-using System.Linq;
 using System.Windows.Forms;
-using MelneBex.Forms;
 using Xunit;
 
 namespace MelneBex.Tests
@@ -16,7 +14,7 @@ namespace MelneBex.Tests
             using (var s = new BoardSession())
             {
                 s.Click("btn_ChargingMOS_FClose_Click");
-                s.Assert(() => Tip() == "正常", "result 0x00 shown as a success tip");
+                s.Assert(() => BoardSession.Tip() == "正常", "result 0x00 shown as a success tip");
                 s.Assert(() => s.Get<Label>("lbl_cdMOS").Text == "手动关闭", "charge MOS shown off by command");
                 s.Click("btn_ChargingMOS_NClose_Click");
                 s.Assert(() => s.Get<Label>("lbl_cdMOS").Text != "手动关闭", "charge MOS on again");
@@ -29,23 +27,17 @@ namespace MelneBex.Tests
             using (var s = new BoardSession())
             {
                 s.Click("btn_ReturnFactorySet_Click");
-                s.Assert(() => Tip() == "正常", "factory values restored");
+                s.Assert(() => BoardSession.Tip() == "正常", "factory values restored");
                 var tabs = s.Get<TabControl>("tabControl1");
                 tabs.SelectedIndex = 6;
                 s.Click("tabControl1_SelectedIndexChanged");
                 s.Assert(() => s.Get<Label>("lb_PACK_ID").Text == "LFP16S100AH-0001", "factory pack ID shown");
                 Assert.NotEqual("0", s.Get<TextBox>("txt_Pack_CH_NUM").Text);
                 s.Click("btn_ClearDefendTimes_Click");
-                s.Assert(() => Tip() == "正常", "counters cleared");
+                s.Assert(() => BoardSession.Tip() == "正常", "counters cleared");
                 s.Click("tabControl1_SelectedIndexChanged");
                 s.Assert(() => s.Get<TextBox>("txt_Pack_Cyc_NUM").Text == "0", "cycle count cleared");
             }
-        }
-
-        private static string Tip()
-        {
-            var tip = Application.OpenForms.OfType<FrmTips>().LastOrDefault();
-            return tip == null ? null : tip.Controls["lblMsg"].Text;
         }
     }
 }

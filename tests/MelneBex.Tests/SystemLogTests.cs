@@ -1,7 +1,6 @@
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using MelneBex.Forms;
 using Xunit;
 
 namespace MelneBex.Tests
@@ -19,7 +18,7 @@ namespace MelneBex.Tests
                 var grid = s.Get<DataGridView>("dgv_syslog");
                 var page = s.Get<GroupBox>("gb_SystemLog");
                 s.Click("btn_ClearSysLog_Click");
-                s.Assert(() => Tip() == "正常", "log cleared");
+                s.Assert(() => BoardSession.Tip() == "正常", "log cleared");
                 for (int i = 0; i < 11; i++)
                 {
                     s.Click("btn_ChargingMOS_FClose_Click");
@@ -51,12 +50,6 @@ namespace MelneBex.Tests
                 Assert.Equal("22", grid.Rows[0].Cells[0].Value.ToString());
                 Assert.Equal("充电MOS开", grid.Rows[0].Cells[2].Value);
             }
-        }
-
-        private static string Tip()
-        {
-            var tip = Application.OpenForms.OfType<FrmTips>().LastOrDefault();
-            return tip == null ? null : tip.Controls["lblMsg"].Text;
         }
     }
 }
