@@ -775,9 +775,9 @@ namespace MelneBex
                         Closing = false;
                     }
                     iCurIndex = cmb_botelv.SelectedIndex;
-                    // Only entries before the last one enter this branch, so the last baud in the
-                    // list is never opened here.
-                    if (iCurIndex < cmb_botelv.Items.Count - 1)
+                    // Entries before the last one, and the last one until its two tries are used,
+                    // enter this branch.
+                    if (iCurIndex < cmb_botelv.Items.Count - 1 || iAutoBrateFindTimes < 2)
                     {
                         // With iAutoBrateFindTimes < 2, each baud gets two tries before the index
                         // moves on.

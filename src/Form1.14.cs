@@ -840,7 +840,7 @@ namespace MelneBex
                 otstr = 0;
 
 
-                Decimal.TryParse(txt_CELL_Connect_R_17.Text.ToString().Trim(), out otstr);
+                Decimal.TryParse(txtBatchLJNZ17.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
                 datassssss[39] = use;
                 otstr = 0;

@@ -371,13 +371,16 @@ namespace MelneBex
         /// </summary>
         private void send_SystemLog_read()
         {
-            // Turns off the cross-thread check so this method can touch the grid and text boxes
-            // from a thread other than the UI thread.
+            // This method waits for replies, so it runs on a thread other than the UI thread; the
+            // grid and text boxes are changed on the UI thread through Invoke.
             Control.CheckForIllegalCrossThreadCalls = false;
-            dgv_syslog.Rows.Clear();
-            txtLogCount.Text = "0";
-            gb_SystemLog.Text = "第" + Convert.ToInt32(StaticData.UNIT_CurrPageIndex).ToString() + "页";
-            txtLogPageIndex.Text = Convert.ToInt32(StaticData.UNIT_CurrPageIndex).ToString();
+            this.Invoke(new Action(() =>
+            {
+                dgv_syslog.Rows.Clear();
+                txtLogCount.Text = "0";
+                gb_SystemLog.Text = "第" + Convert.ToInt32(StaticData.UNIT_CurrPageIndex).ToString() + "页";
+                txtLogPageIndex.Text = Convert.ToInt32(StaticData.UNIT_CurrPageIndex).ToString();
+            }));
             // bSyslog_Response is cleared before each request. The wait loop below ends only when
             // it turns true or when the timeout hits.
             bSyslog_Response = false;
@@ -442,10 +445,13 @@ namespace MelneBex
         private void send_SystemLog_readOneRecord()
         {
             Control.CheckForIllegalCrossThreadCalls = false;
-            dgv_syslog.Rows.Clear();
-            txtLogCount.Text = "0";
-            gb_SystemLog.Text = "第" + Convert.ToInt32(StaticData.UNIT_CurrPageIndex + 1).ToString() + "页";
-            txtLogPageIndex.Text = Convert.ToInt32(StaticData.UNIT_CurrPageIndex + 1).ToString();
+            this.Invoke(new Action(() =>
+            {
+                dgv_syslog.Rows.Clear();
+                txtLogCount.Text = "0";
+                gb_SystemLog.Text = "第" + Convert.ToInt32(StaticData.UNIT_CurrPageIndex + 1).ToString() + "页";
+                txtLogPageIndex.Text = Convert.ToInt32(StaticData.UNIT_CurrPageIndex + 1).ToString();
+            }));
             bSyslog_Response = false;
             ulong time_track = 0uL;
             for (int i2 = 0; i2 < StaticData.UNIT_Page_Num; i2++)

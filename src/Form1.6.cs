@@ -287,10 +287,9 @@ namespace MelneBex
                     UInt64 temp64 = 0;
                     vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_Pack_Physics_AH_L.Text.ToString().Trim(), out vGetValueTemp);
-                    // Here the cast to UInt64 happens before the multiply, so the fraction is
-                    // dropped first, for example 100.7 gives 100 × 1000000 = 100000000. The next
-                    // two fields multiply before casting and keep the fraction up to six places.
-                    temp64 = (UInt64)vGetValueTemp * 1000000;
+                    // Multiplied before the cast, like the next two fields, so the fraction is kept
+                    // up to six places, for example 100.7 gives 100700000.
+                    temp64 = (UInt64)(vGetValueTemp * 1000000);
                     // The low 16 bits go into the lower register index. For 100000000
                     // (0x05F5E100), register 5 gets 0xE100 and register 6 gets 0x05F5.
                     settingValue[5] = (ushort)temp64;

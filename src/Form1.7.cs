@@ -646,8 +646,8 @@ namespace MelneBex
         private void btn_Lv1AuthPwd1_read_Click(object sender, EventArgs e)
         {
             txt_Lv1AuthPwd1.Text = "";
-            // Register 330 holds the level 1 password. Its write button sends a 2-byte number
-            // here, while the Lv1AuthPwd2 write button sends an 8-byte string to the same address.
+            // Register 330 holds the level 1 password, an 8-byte string written by the
+            // Lv1AuthPwd1 and Lv1AuthPwd2 write buttons.
             byte[] buffer = Helper.ReadData(330, 2, 2);
             SendByte(buffer);
         }
@@ -661,13 +661,10 @@ namespace MelneBex
         {
             try
             {
-                // This button has no pattern check. Convert.ToDecimal throws on text that is not a
-                // number, and the catch shows the error instead of sending.
-                UInt16 writeData = (UInt16)Convert.ToDecimal(txt_Lv1AuthPwd1.Text);
+                // The level 1 password is a fixed 8-byte field padded on the right with 0.
+                byte[] buffer2 = Helper.StringPadRight(txt_Lv1AuthPwd1.Text, 8, 0);
 
-                byte[] buffer2 = BitConverter.GetBytes(writeData);
-
-                byte[] buffer = Helper.WriteData(330, 2, 34, buffer2);
+                byte[] buffer = Helper.WriteData(330, 8, 34, buffer2);
 
                 SendByte(buffer);
             }
@@ -963,9 +960,9 @@ namespace MelneBex
             // The clearing must happen before the request is sent, otherwise it could wipe values
             // that arrive in the reply.
             ClearXtcsText();
-            // The bulk read starts at 298, the first register on this page, and asks for 32 in one
-            // request instead of one register at a time.
-            byte[] buffer = Helper.ReadData(298, 32, 2);
+            // The bulk read starts at 298, the first register on this page, and asks for the whole
+            // 80-byte block that the all-write sends, passwords included, in one request.
+            byte[] buffer = Helper.ReadData(298, 80, 2);
             SendByte(buffer);
         }
     }

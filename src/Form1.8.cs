@@ -253,7 +253,7 @@ namespace MelneBex
                 byte[] Datatarget;
                 // One frame covers the whole 80-byte block, so the device receives all system
                 // parameters and passwords together.
-                Datatarget = Helper.WriteData(298, 32, 34, needbytes);
+                Datatarget = Helper.WriteData(298, 80, 34, needbytes);
                 SendByte(Datatarget);
             }
             catch (Exception ex)

@@ -201,7 +201,7 @@ namespace MelneBex
             this.txt_UV_RES_Compensator = new TextBoxRegex { Name = "txt_UV_RES_Compensator", PatternString = PatX10 };
             this.txt_Pack_OFF_Voltage = new TextBoxRegex { Name = "txt_Pack_OFF_Voltage", PatternString = PatX1000 };
             this.txt_Pack_CH_MaxCurrent = new TextBoxRegex { Name = "txt_Pack_CH_MaxCurrent", PatternString = PatX10 };
-            this.txt_Pack_Physics_AH_L = new TextBoxRegex { Name = "txt_Pack_Physics_AH_L", PatternString = @"^\d{1,4}$" };
+            this.txt_Pack_Physics_AH_L = new TextBoxRegex { Name = "txt_Pack_Physics_AH_L", PatternString = PatAh6 };
             this.txt_Pack_Remain_AH_Set_L = new TextBoxRegex { Name = "txt_Pack_Remain_AH_Set_L", PatternString = PatAh6 };
             this.txt_Pack_All_AH_Set_L = new TextBoxRegex { Name = "txt_Pack_All_AH_Set_L", PatternString = PatAh6 };
             this.txt_PACK_ID = new TextBoxRegex { Name = "txt_PACK_ID", PatternString = PatStr32 };

@@ -30,7 +30,9 @@ namespace MelneBex.Tests
                 s.Get<Control>("txtBatchAuth5").Text = "56789012";
                 s.Get<Control>("txtBatchJHDL").Text = "120";
                 s.Get<Control>("txtBatchLTCD").Text = "2100";
+                s.Get<Control>("txtBatchLJNZ17").Text = "1.7";
                 s.Get<CheckBox>("cbbAutoAuthlv5").Checked = true;
+                s.Get<CheckBox>("cbbDCBCS").Checked = true;
                 s.Get<CheckBox>("cbbJHCS").Checked = true;
                 s.Get<CheckBox>("cbbQTCS").Checked = true;
                 s.Click("btnBatchWrite_Click");
@@ -41,6 +43,7 @@ namespace MelneBex.Tests
                 Assert.Equal("5", s.Form.CurrentAuthLevel);
                 Assert.Equal(120, ReadWord(s, 144));
                 Assert.Equal(2100, ReadWord(s, 378));
+                Assert.Equal(17, ReadWord(s, 230));
                 s.Click("btn_RetSetBMS_Click");
             }
         }

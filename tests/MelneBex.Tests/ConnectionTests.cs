@@ -36,6 +36,18 @@ namespace MelneBex.Tests
                 s.Assert(() => s.Get<Button>("Open_port").Text == "关闭串口" && s.Get<TextBox>("txt_SocId").Text != "", "connected by the search", 60000);
                 Assert.Equal(BoardSession.Port, s.Get<System.IO.Ports.SerialPort>("serialPort1").PortName);
                 Assert.True(s.Get<System.IO.Ports.SerialPort>("serialPort1").IsOpen);
+
+                // After one try at the last rate of the list, on the last port, the next step
+                // tries that rate again.
+                var rates = s.Get<ComboBox>("cmb_botelv");
+                rates.SelectedIndex = rates.Items.Count - 1;
+                s.Get<ComboBox>("cmb_port").Items.Clear();
+                s.Get<ComboBox>("cmb_port").SelectedIndex = s.Get<ComboBox>("cmb_port").Items.Add(BoardSession.Port);
+                s.Set("bAutoBrate_flag", true);
+                s.Set("iAutoBrateFindTimes", 1);
+                s.Call("upd__timer_Tick_1", null, System.EventArgs.Empty);
+                var port = s.Get<System.IO.Ports.SerialPort>("serialPort1");
+                s.Assert(() => !s.Get<bool>("bAutoBrate_flag") && port.IsOpen && port.BaudRate == int.Parse(rates.Text), "board found at the last rate");
             }
         }
 

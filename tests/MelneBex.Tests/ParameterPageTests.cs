@@ -70,6 +70,41 @@ namespace MelneBex.Tests
         }
 
         [Fact]
+        public void SystemPagePasswordsAreWrittenAsTextAloneAndWithTheWholePage()
+        {
+            using (var s = new BoardSession())
+            {
+                try
+                {
+                    s.Get<TextBox>("txt_alltime_auth4").Text = "45678901";
+                    s.Click("btn_Lv4AuthVerify_Click");
+                    s.Assert(() => s.Get<Label>("lb_CurrAuthLv").Text == "4", "level 4");
+                    var lv1 = s.Get<TextBox>("txt_Lv1AuthPwd1");
+                    var lv5 = s.Get<TextBox>("txt_Lv5AuthPwd1");
+                    var standby = s.Get<TextBox>("txt_Auto_Stand_Time");
+                    Open(s, 6);
+                    s.Assert(() => standby.Text != "" && lv5.Text == "56789012", "system page and passwords filled on opening");
+
+                    lv1.Text = "24681357";
+                    Write(s, "btn_Lv1AuthPwd1_write_Click", "正常");
+                    s.Click("btn_xtcs_All_read_Click");
+                    s.Assert(() => lv1.Text == "24681357", "level-1 password read back");
+
+                    standby.Text = "600";
+                    lv5.Text = "97531864";
+                    Write(s, "btn_xtcs_All_write_Click", "正常");
+                    s.Click("btn_xtcs_All_read_Click");
+                    s.Assert(() => standby.Text == "600" && lv5.Text == "97531864" && lv1.Text == "24681357", "whole page read back");
+                }
+                finally
+                {
+                    s.Click("btn_RetSetBMS_Click");
+                    s.Pump(500);
+                }
+            }
+        }
+
+        [Fact]
         public void CellularPageIsFilledAndKeptInTheModel()
         {
             using (var s = new BoardSession())
