@@ -6,7 +6,7 @@ namespace BoardStandIn
     /// <summary>
     /// Stands in for the battery board (no board is attached here): its parameter store, byte
     /// addresses 0 to 1023, words little-endian, laid out as the program's read/write handlers use
-    /// it (Form1.3-9, 11-14, 16):
+    /// it (the parameter pages' Form1 files):
     ///   0..51    voltage protection (cell values in mV, pack values in 0.1 V): 0 cell OV protect,
     ///            2 recover, 4/6 cell OV2, 8/10 pack OV, 12/14 cell UV, 16/18 cell UV2, 20/22 pack
     ///            UV, 24/26 cell difference, 32..50 the matching warnings
