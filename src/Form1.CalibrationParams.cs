@@ -558,7 +558,7 @@ namespace MelneBex
             txt_UserCode.Text = "";
         }
 
-        private void button2_Click(object sender, EventArgs e)//一键获取清空数据
+        private void btn_cjcs_All_read_Click(object sender, EventArgs e)//一键获取清空数据
         {
             // Clearing comes first so that any field not refilled by the replies stays empty
             // instead of showing a value from an earlier device.

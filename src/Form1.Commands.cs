@@ -58,7 +58,7 @@ namespace MelneBex
         private byte[] upd_send_buffer;
         private bool bSendAvailable;
         public string CurrentAuthLevel;
-        private void button1_Click(object sender, EventArgs e) {
+        private void btn_cjcs_All_write_Click(object sender, EventArgs e) {
             
             // All fields are checked against their own patterns before any byte is built. One bad
             // field stops the whole write, and nothing is sent.

@@ -599,8 +599,8 @@ namespace MelneBex
             this.txt_CheckCode = new TextBox { Name = "txt_CheckCode", ReadOnly = true };
             this.txt_UserCode = new TextBox { Name = "txt_UserCode", ReadOnly = true };
             this.sec_p8_28 = Section("sec_p8_28", "操作");
-            this.button2 = new Button { Name = "button2", Size = new Size(120, 28), Text = "全部读取" };
-            this.button1 = new Button { Name = "button1", Size = new Size(120, 28), Text = "全部设置" };
+            this.btn_cjcs_All_read = new Button { Name = "btn_cjcs_All_read", Size = new Size(120, 28), Text = "全部读取" };
+            this.btn_cjcs_All_write = new Button { Name = "btn_cjcs_All_write", Size = new Size(120, 28), Text = "全部设置" };
             this.btn_CJ_SaveAppParam = new Button { Name = "btn_CJ_SaveAppParam", Size = new Size(120, 28), Text = "保存参数" };
             this.btnReturnFSet = new Button { Name = "btnReturnFSet", Size = new Size(120, 28), Text = "恢复出厂设置" };
             this.tabPage10 = new TabPage { Name = "tabPage10", Text = "GPRS参数", UseVisualStyleBackColor = true };
@@ -705,7 +705,7 @@ namespace MelneBex
             this.sec_p9_34 = Section("sec_p9_34", "操作");
             this.btn_gprs_All_read = new Button { Name = "btn_gprs_All_read", Size = new Size(120, 28), Text = "全部读取" };
             this.btn_gprsData_All_write = new Button { Name = "btn_gprsData_All_write", Size = new Size(150, 28), Text = "数据上传全部设置" };
-            this.button11 = new Button { Name = "button11", Size = new Size(120, 28), Text = "保存参数" };
+            this.btn_GPRS_SaveAppParam = new Button { Name = "btn_GPRS_SaveAppParam", Size = new Size(120, 28), Text = "保存参数" };
             this.tabPage11 = new TabPage { Name = "tabPage11", Text = "批量设置", UseVisualStyleBackColor = true };
             this.flowPage11 = new FlowLayoutPanel { Name = "flowPage11", AutoScroll = true, Dock = DockStyle.Fill };
             this.cbbDYCS = new CheckBox { Name = "cbbDYCS", Font = new Font("SimSun", 9F, FontStyle.Bold), Margin = new Padding(3, 8, 3, 3), Size = new Size(1210, 22), Text = "电压参数" };
@@ -1316,7 +1316,7 @@ namespace MelneBex
             AddRow(this.flowPage9, "cap_txtBootVersion", "Boot版本号", this.txtBootVersion);
             AddRow(this.flowPage9, "cap_txt_CheckCode", "校验码", this.txt_CheckCode);
             AddRow(this.flowPage9, "cap_txt_UserCode", "用户编码", this.txt_UserCode);
-            this.flowPage9.Controls.AddRange(new Control[] { this.sec_p8_28, this.button2, this.button1, this.btn_CJ_SaveAppParam, this.btnReturnFSet });
+            this.flowPage9.Controls.AddRange(new Control[] { this.sec_p8_28, this.btn_cjcs_All_read, this.btn_cjcs_All_write, this.btn_CJ_SaveAppParam, this.btnReturnFSet });
             this.tabPage10.Controls.Add(this.flowPage10);
             this.flowPage10.Controls.Add(this.sec_p9_29);
             AddRow(this.flowPage10, "cap_txt_GPRS_Waring", "告警标志", this.txt_GPRS_Waring);
@@ -1363,7 +1363,7 @@ namespace MelneBex
             AddRow(this.flowPage10, "cap_txt_file_port", "数据上传端口", this.txt_file_port, this.btn_file_port_read, this.btn_file_port_write);
             AddRow(this.flowPage10, "cap_txt_filetype", "数据文件类型", this.txt_filetype, this.btn_filetype_read, this.btn_filetype_write);
             AddRow(this.flowPage10, "cap_txt_runtimes", "运行时间", this.txt_runtimes, this.btn_runtimes_write);
-            this.flowPage10.Controls.AddRange(new Control[] { this.sec_p9_34, this.btn_gprs_All_read, this.btn_gprsData_All_write, this.button11 });
+            this.flowPage10.Controls.AddRange(new Control[] { this.sec_p9_34, this.btn_gprs_All_read, this.btn_gprsData_All_write, this.btn_GPRS_SaveAppParam });
             this.tabPage11.Controls.Add(this.flowPage11);
             this.flowPage11.Controls.Add(this.cbbDYCS);
             AddBatchRow(this.flowPage11, "cap_txtBatchDTGYBH", "单体过压保护(V)", this.txtBatchDTGYBH);
@@ -1851,8 +1851,8 @@ namespace MelneBex
             this.btn_SaleDate1_write.Click += this.btn_SaleDate1_write_Click;
             this.btn_BluetoothName1_read.Click += this.btn_BluetoothName1_read_Click;
             this.btn_BluetoothName1_write.Click += this.btn_BluetoothName1_write_Click;
-            this.button2.Click += this.button2_Click;
-            this.button1.Click += this.button1_Click;
+            this.btn_cjcs_All_read.Click += this.btn_cjcs_All_read_Click;
+            this.btn_cjcs_All_write.Click += this.btn_cjcs_All_write_Click;
             this.btn_CJ_SaveAppParam.Click += this.btn_CJ_SaveAppParam_Click;
             this.btnReturnFSet.Click += this.btnReturnFSet_Click;
             this.btn_home_dtuid_read.Click += this.btn_home_dtuid_read_Click;
@@ -1908,7 +1908,7 @@ namespace MelneBex
             this.btn_runtimes_write.Click += this.btn_runtimes_write_Click;
             this.btn_gprs_All_read.Click += this.btn_gprs_All_read_Click;
             this.btn_gprsData_All_write.Click += this.btn_gprsData_All_write_Click;
-            this.button11.Click += this.button11_Click;
+            this.btn_GPRS_SaveAppParam.Click += this.btn_GPRS_SaveAppParam_Click;
             this.btnBatchWrite.Click += this.btnBatchWrite_Click;
             this.btnFirst.Click += this.btnFirst_Click;
             this.btnPre.Click += this.btnPre_Click;
@@ -2581,8 +2581,8 @@ namespace MelneBex
         private TextBox txt_CheckCode;
         private TextBox txt_UserCode;
         private Label sec_p8_28;
-        private Button button2;
-        private Button button1;
+        private Button btn_cjcs_All_read;
+        private Button btn_cjcs_All_write;
         private Button btn_CJ_SaveAppParam;
         private Button btnReturnFSet;
         private TabPage tabPage10;
@@ -2687,7 +2687,7 @@ namespace MelneBex
         private Label sec_p9_34;
         private Button btn_gprs_All_read;
         private Button btn_gprsData_All_write;
-        private Button button11;
+        private Button btn_GPRS_SaveAppParam;
         private TabPage tabPage11;
         private FlowLayoutPanel flowPage11;
         private CheckBox cbbDYCS;

@@ -625,7 +625,7 @@ namespace MelneBex
                     break;
                 case 8:
                     //振荡切换-读取
-                    button2_Click(null, null);
+                    btn_cjcs_All_read_Click(null, null);
                     break;
                 case 9:
                     btn_gprs_All_read_Click(null, null);

@@ -655,7 +655,7 @@ namespace MelneBex
             this.SendByte(Helper.ReadData(0, 164, 7));
             this.SendByte(Helper.ReadData(164, 164, 7));
         }
-        private void button11_Click(object sender, EventArgs e)
+        private void btn_GPRS_SaveAppParam_Click(object sender, EventArgs e)
         {
             // Only the command is sent. The data length is 0, so the two zero bytes are passed as
             // a placeholder payload.

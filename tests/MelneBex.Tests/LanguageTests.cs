@@ -26,7 +26,7 @@ namespace MelneBex.Tests
                     Assert.Equal("Voltage", s.Get<TabPage>("tabPage2").Text);
                     Assert.Equal("Cell OV protection (V)", s.Form.Controls.Find("cap_txt_CELL_OV_Protect", true)[0].Text);
                     s.Get<TextBoxRegex>("txt_SPBaudRate1").Text = "x";
-                    s.Click("button1_Click");
+                    s.Click("btn_cjcs_All_write_Click");
                     FrmTips tip = null;
                     s.Assert(() => (tip = Application.OpenForms.OfType<FrmTips>().FirstOrDefault()) != null, "input error shown");
                     Assert.Equal("The value entered is not valid", tip.Controls["lblMsg"].Text);
