@@ -57,9 +57,9 @@ namespace MelneBex
             this.lbVoltage_DS_Value = new Label { Name = "lbVoltage_DS_Value" };
             this.lbVoltage_DIS_MOS_Value = new Label { Name = "lbVoltage_DIS_MOS_Value" };
             this.lbVoltage_CH_MOS_Value = new Label { Name = "lbVoltage_CH_MOS_Value" };
-            this.label102 = new Label { Name = "label102" };
-            this.label75 = new Label { Name = "label75" };
-            this.label68 = new Label { Name = "label68" };
+            this.lbVoltage_DS_Raw = new Label { Name = "lbVoltage_DS_Raw" };
+            this.lbVoltage_DIS_MOS_Raw = new Label { Name = "lbVoltage_DIS_MOS_Raw" };
+            this.lbVoltage_CH_MOS_Raw = new Label { Name = "lbVoltage_CH_MOS_Raw" };
             this.lbl_ljfdsj = new Label { Name = "lbl_ljfdsj" };
             this.lbl_ljcdsj = new Label { Name = "lbl_ljcdsj" };
             this.lbl_ljfdrl = new Label { Name = "lbl_ljfdrl" };
@@ -1082,9 +1082,9 @@ namespace MelneBex
             AddLive("cap_lbVoltage_DS_Value", "DS电压", this.lbVoltage_DS_Value);
             AddLive("cap_lbVoltage_DIS_MOS_Value", "放电MOS电压", this.lbVoltage_DIS_MOS_Value);
             AddLive("cap_lbVoltage_CH_MOS_Value", "充电MOS电压", this.lbVoltage_CH_MOS_Value);
-            AddLive("cap_label102", "DS电压原值", this.label102);
-            AddLive("cap_label75", "放电MOS电压原值", this.label75);
-            AddLive("cap_label68", "充电MOS电压原值", this.label68);
+            AddLive("cap_lbVoltage_DS_Raw", "DS电压原值", this.lbVoltage_DS_Raw);
+            AddLive("cap_lbVoltage_DIS_MOS_Raw", "放电MOS电压原值", this.lbVoltage_DIS_MOS_Raw);
+            AddLive("cap_lbVoltage_CH_MOS_Raw", "充电MOS电压原值", this.lbVoltage_CH_MOS_Raw);
             AddLive("cap_lbl_ljfdsj", "累计放电时间", this.lbl_ljfdsj);
             AddLive("cap_lbl_ljcdsj", "累计充电时间", this.lbl_ljcdsj);
             AddLive("cap_lbl_ljfdrl", "累计放电容量", this.lbl_ljfdrl);
@@ -2097,9 +2097,9 @@ namespace MelneBex
         private FlowLayoutPanel flowPage1;
         private Label sec_p0_1;
         private FlowLayoutPanel pnlLive;
-        private Label label102;
-        private Label label75;
-        private Label label68;
+        private Label lbVoltage_DS_Raw;
+        private Label lbVoltage_DIS_MOS_Raw;
+        private Label lbVoltage_CH_MOS_Raw;
         private Label sec_p0_2;
         private TextBox txt_SysId;
         private Label sec_p0_3;

@@ -174,10 +174,10 @@ namespace MelneBex
                 lbl_dccmsy.Text = Helper.SecondToU16Hour(rg.CT_remaining);
                 lbl_fdsysj.Text = Helper.SecondToU16Hour(rg.RT_discharge);
 
-                label102.Text = rg.Voltage_DS_Value.ToString();
+                lbVoltage_DS_Raw.Text = rg.Voltage_DS_Value.ToString();
 
-                label75.Text = rg.Voltage_DIS_MOS_Value.ToString();
-                label68.Text = rg.Voltage_CH_MOS_Value.ToString();
+                lbVoltage_DIS_MOS_Raw.Text = rg.Voltage_DIS_MOS_Value.ToString();
+                lbVoltage_CH_MOS_Raw.Text = rg.Voltage_CH_MOS_Value.ToString();
                 //保护标识
                 lv_protect.BeginUpdate();
                 lv_protect.Items.Clear();
