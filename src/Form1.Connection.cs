@@ -170,7 +170,7 @@ namespace MelneBex
                     if (bAutoBrate_flag == true)
                     {
                         bAutoBrate_flag = false;
-                        upd__timer.Stop();
+                        autoBrate_timer.Stop();
                     }
                     this.Invoke(new Action(() =>
                     {
@@ -782,7 +782,7 @@ namespace MelneBex
         #endregion
         #region 自动波特率
         /// <summary>
-        /// Fills the port list and closes any open port. upd__timer then steps through every port
+        /// Fills the port list and closes any open port. autoBrate_timer then steps through every port
         /// and baud rate pair, and GetSocId stops it once a board answers.
         /// </summary>
         private void btn_AutoBrate_Click(object sender, EventArgs e)
@@ -822,7 +822,7 @@ namespace MelneBex
                 // rates. For example, 3 ports and 5 rates give 15.
                 iAutoBrate_Total = this.cmb_port.Items.Count * this.cmb_botelv.Items.Count;
                 System.Threading.Thread.Sleep(250);
-                upd__timer.Start();//开启定时器
+                autoBrate_timer.Start();//开启定时器
             }
             catch
             {
@@ -835,11 +835,11 @@ namespace MelneBex
                     serialPort1.Close();
                     this.Closing = false;
                 }
-                upd__timer.Start();//开启定时器
+                autoBrate_timer.Start();//开启定时器
             }
         }
 
-        private void upd__timer_Tick(object sender, EventArgs e)
+        private void upd_fireware_progress_Tick(object sender, EventArgs e)
         {
             // Shows a progress percentage. When nBytesToRead is 0 the float division gives
             // infinity or NaN, not an exception.

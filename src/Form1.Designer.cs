@@ -963,7 +963,7 @@ namespace MelneBex
             this.colSyslogData3 = new DataGridViewTextBoxColumn { Name = "colSyslogData3", HeaderText = "数据3", ReadOnly = true, SortMode = DataGridViewColumnSortMode.NotSortable, Width = 160 };
             this.colSyslogData4 = new DataGridViewTextBoxColumn { Name = "colSyslogData4", HeaderText = "数据4", ReadOnly = true, SortMode = DataGridViewColumnSortMode.NotSortable, Width = 160 };
             this.colSyslogData5 = new DataGridViewTextBoxColumn { Name = "colSyslogData5", HeaderText = "数据5", ReadOnly = true, SortMode = DataGridViewColumnSortMode.NotSortable, Width = 160 };
-            this.upd__timer = new Timer(this.components) { Interval = 600 };
+            this.autoBrate_timer = new Timer(this.components) { Interval = 600 };
             this.upd_fireware_timer = new Timer(this.components) { Interval = 200 };
             this.syslog_timer = new Timer(this.components) { Interval = 50 };
             this.batch_timer = new Timer(this.components) { Interval = 200 };
@@ -1922,9 +1922,9 @@ namespace MelneBex
             this.btn_AutoBrate.Click += this.btn_AutoBrate_Click;
             this.rbChineseSimplified.CheckedChanged += this.rbChineseSimplified_CheckedChanged;
             this.rbEnglish.CheckedChanged += this.rbEnglish_CheckedChanged;
-            this.upd__timer.Tick += this.upd__timer_Tick_1;
+            this.autoBrate_timer.Tick += this.autoBrate_timer_Tick;
             this.upd_fireware_timer.Tick += this.upd_fireware_timer_Tick;
-            this.upd_fireware_timer.Tick += this.upd__timer_Tick;
+            this.upd_fireware_timer.Tick += this.upd_fireware_progress_Tick;
             this.syslog_timer.Tick += this.syslog_timer_Tick;
             this.batch_timer.Tick += this.batch_timer_Tick;
             this.receive_timer2.Tick += this.receive_timer2_Tick;
@@ -2922,7 +2922,7 @@ namespace MelneBex
         private DataGridViewTextBoxColumn colSyslogData3;
         private DataGridViewTextBoxColumn colSyslogData4;
         private DataGridViewTextBoxColumn colSyslogData5;
-        private Timer upd__timer;
+        private Timer autoBrate_timer;
         private Timer syslog_timer;
         private Timer batch_timer;
         private Timer receive_timer2;

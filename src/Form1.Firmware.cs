@@ -754,7 +754,7 @@ namespace MelneBex
         /// after the last baud to the next port with the first baud. When the ports run out it
         /// stops and restores the connect controls.
         /// </summary>
-        private void upd__timer_Tick_1(object sender, EventArgs e)
+        private void autoBrate_timer_Tick(object sender, EventArgs e)
         {
             int setbv = 0;
             try
@@ -839,7 +839,7 @@ namespace MelneBex
                                 serialPort1.Close();
                                 Closing = false;
                             }
-                            upd__timer.Stop();
+                            autoBrate_timer.Stop();
                             Closing = true;
                             while (Listening) Application.DoEvents();
                             serialPort1.Close();
@@ -870,7 +870,7 @@ namespace MelneBex
                 }
                 else
                 {
-                    upd__timer.Stop();
+                    autoBrate_timer.Stop();
                 }
 
                 // The progress bar is hidden after every tick, whether the search goes on or not.
@@ -911,7 +911,7 @@ namespace MelneBex
                         serialPort1.Close();
                         Closing = false;
                     }
-                    upd__timer.Stop();
+                    autoBrate_timer.Stop();
                     Closing = true;
                     while (Listening) Application.DoEvents();
                     serialPort1.Close();

@@ -45,7 +45,7 @@ namespace MelneBex.Tests
                 s.Get<ComboBox>("cmb_port").SelectedIndex = s.Get<ComboBox>("cmb_port").Items.Add(BoardSession.Port);
                 s.Set("bAutoBrate_flag", true);
                 s.Set("iAutoBrateFindTimes", 1);
-                s.Call("upd__timer_Tick_1", null, System.EventArgs.Empty);
+                s.Call("autoBrate_timer_Tick", null, System.EventArgs.Empty);
                 var port = s.Get<System.IO.Ports.SerialPort>("serialPort1");
                 s.Assert(() => !s.Get<bool>("bAutoBrate_flag") && port.IsOpen && port.BaudRate == int.Parse(rates.Text), "board found at the last rate");
             }
