@@ -118,7 +118,7 @@ namespace BoardStandIn
             SetWord(302, 1);
             SetWord(304, 10);
             SetWord(310, 3300);
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < DefaultPasswords.Length; i++)
             {
                 SetText(PasswordAddress[i], PasswordLength[i], DefaultPasswords[i]);
             }
