@@ -294,8 +294,8 @@ namespace MelneBex
         private void ErrorMsg(Byte[] retBuff2)
         {
             Byte iret = 0;
-            int item2 = 1;
-            string item3 = "";
+            int scale = 1;
+            string tip = "";
             string result = "";
             ushort minValue = 0;
             int maxValue = 0;
@@ -304,7 +304,7 @@ namespace MelneBex
             if (retBuff2 != null)
             {
                 result = "";
-                item3 = "";
+                tip = "";
                 iret = retBuff2[3];
                 // Byte 3 of the reply is the result code. Each case sets the batch status,
                 // firmware-update state or UI tip that belongs to that code.
@@ -316,7 +316,7 @@ namespace MelneBex
                             result = AntDict.ErrorType[iret];
                         else
                             result = MultiLanguage.GetTextMsg("result_sucess").ToString() == "" ? "操作成功" : MultiLanguage.GetTextMsg("result_sucess").ToString();
-                        item3 = result;
+                        tip = result;
                         // During a batch write no tip is shown. Success counts only if the echoed
                         // frame matches what was written, and iBatchFun then moves on to the next
                         // batch step.
@@ -337,7 +337,7 @@ namespace MelneBex
                         {
                             this.Invoke(new Action(() =>
                             {
-                                FrmTips.ShowTipsSuccess(this, item3);
+                                FrmTips.ShowTipsSuccess(this, tip);
                             }));
                         }
                         break;
@@ -353,10 +353,10 @@ namespace MelneBex
                             result = MultiLanguage.GetTextMsg("result_err").ToString() == "" ? "未知错误" : MultiLanguage.GetTextMsg("result_err").ToString();
                         if (bBatchWrite)
                             BatchStatus = -1;// 批量设置失败  
-                        item3 = result;
+                        tip = result;
                         this.Invoke(new Action(() =>
                         {
-                            FrmTips.ShowTips(this, item3, 1500, false, System.Drawing.ContentAlignment.TopLeft, new System.Drawing.Point(Control.MousePosition.X, Control.MousePosition.Y), TipsSizeMode.Small, null, TipsState.Error);
+                            FrmTips.ShowTips(this, tip, 1500, false, System.Drawing.ContentAlignment.TopLeft, new System.Drawing.Point(Control.MousePosition.X, Control.MousePosition.Y), TipsSizeMode.Small, null, TipsState.Error);
                         }));
                         if (fireware_upd_status == Ant.Fireware_UpdStatus.ERR)
                         {
@@ -391,24 +391,24 @@ namespace MelneBex
                         // Column 1 of ParamList is used as the display scale for this parameter.
                         // If it does not parse or is not positive, it falls back to 1 so the
                         // division below cannot divide by zero.
-                        Int32.TryParse(StaticData.ParamList[readWriteIndex / 2, 1], out item2);
-                        if (item2 <= 0)
+                        Int32.TryParse(StaticData.ParamList[readWriteIndex / 2, 1], out scale);
+                        if (scale <= 0)
                         {
-                            item2 = 1;
+                            scale = 1;
                         }
                         // minValue is a ushort, so this test always passes, and the parameter name
                         // is always looked up at the rounded-up word index.
                         if (minValue >= 0)
                         {
-                            item3 = StaticData.ParamList[(int)Math.Ceiling(minValue / 2.0), 0];
+                            tip = StaticData.ParamList[(int)Math.Ceiling(minValue / 2.0), 0];
                         }
-                        item3 = item3 + " " + result + "," + (MultiLanguage.GetTextMsg("result_minvalue").ToString() == "" ? "当前允许最小值为" : MultiLanguage.GetTextMsg("result_minvalue").ToString());
+                        tip = tip + " " + result + "," + (MultiLanguage.GetTextMsg("result_minvalue").ToString() == "" ? "当前允许最小值为" : MultiLanguage.GetTextMsg("result_minvalue").ToString());
                         // The raw limit is divided by the scale and shown with three decimals. For
                         // example, a raw 3650 with a scale of 1000 is shown as 【3.650】.
-                        item3 = item3 + "【" + (Convert.ToDecimal(maxValue) / item2).ToString("f3") + "】";
+                        tip = tip + "【" + (Convert.ToDecimal(maxValue) / scale).ToString("f3") + "】";
                         this.Invoke(new Action(() =>
                         {
-                            FrmTips.ShowTipsError(this, item3);
+                            FrmTips.ShowTipsError(this, tip);
                         }));
                         break;
                     case 0x03://输入值大于最大值				
@@ -428,21 +428,21 @@ namespace MelneBex
                         maxValue = (maxValue << 8) + retBuff2[8];
                         // An index past the rows of ParamList throws here. The exception leaves
                         // ErrorMsg, and no tip is shown.
-                        Int32.TryParse(StaticData.ParamList[readWriteIndex / 2, 1], out item2);
-                        if (item2 <= 0)
+                        Int32.TryParse(StaticData.ParamList[readWriteIndex / 2, 1], out scale);
+                        if (scale <= 0)
                         {
-                            item2 = 1;
+                            scale = 1;
                         }
                         if (minValue >= 0)
                         {
-                            item3 = StaticData.ParamList[(int)Math.Ceiling(minValue / 2.0), 0];
+                            tip = StaticData.ParamList[(int)Math.Ceiling(minValue / 2.0), 0];
                         }
-                        item3 = item3 + " " + result + "," + (MultiLanguage.GetTextMsg("result_maxvalue").ToString() == "" ? "当前允许最大值为" : MultiLanguage.GetTextMsg("result_maxvalue").ToString());
-                        item3 = item3 + "【" + (Convert.ToDecimal(maxValue) / item2).ToString("f3") + "】";
+                        tip = tip + " " + result + "," + (MultiLanguage.GetTextMsg("result_maxvalue").ToString() == "" ? "当前允许最大值为" : MultiLanguage.GetTextMsg("result_maxvalue").ToString());
+                        tip = tip + "【" + (Convert.ToDecimal(maxValue) / scale).ToString("f3") + "】";
 
                         this.Invoke(new Action(() =>
                         {
-                            FrmTips.ShowTipsError(this, item3);
+                            FrmTips.ShowTipsError(this, tip);
                         }));
                         break;
                     case 0x04://请求参数不支持的地址					
@@ -452,10 +452,10 @@ namespace MelneBex
                             result = AntDict.ErrorType[iret];
                         else
                             result = MultiLanguage.GetTextMsg("result_err").ToString() == "" ? "未知错误" : MultiLanguage.GetTextMsg("result_err").ToString();
-                        item3 = result;
+                        tip = result;
                         this.Invoke(new Action(() =>
                         {
-                            FrmTips.ShowTipsError(this, item3);
+                            FrmTips.ShowTipsError(this, tip);
                         }));
                         break;
                     case 0x05://请求参数数据长度大于BMS支持的数据长度						
@@ -465,10 +465,10 @@ namespace MelneBex
                             result = AntDict.ErrorType[iret];
                         else
                             result = MultiLanguage.GetTextMsg("result_err").ToString() == "" ? "未知错误" : MultiLanguage.GetTextMsg("result_err").ToString();
-                        item3 = result;
+                        tip = result;
                         this.Invoke(new Action(() =>
                         {
-                            FrmTips.ShowTipsError(this, item3);
+                            FrmTips.ShowTipsError(this, tip);
                         }));
                         break;
                     case 0x06:
@@ -483,7 +483,7 @@ namespace MelneBex
                         // tip but leave the update timer running. Codes 0x08, 0x09 and 0x11 stop
                         // the timer and show an error tip.
                         fireware_upd_status = Ant.Fireware_UpdStatus.OK;
-                        item3 = result;
+                        tip = result;
 
                         this.Invoke(new Action(() =>
                         {
@@ -492,7 +492,7 @@ namespace MelneBex
                                 progressForm.Close();
                             }
 
-                            FrmTips.ShowTipsSuccess(this, item3);
+                            FrmTips.ShowTipsSuccess(this, tip);
                         }));
 
                         break;
@@ -505,14 +505,14 @@ namespace MelneBex
                             result = MultiLanguage.GetTextMsg("result_err").ToString() == "" ? "未知错误" : MultiLanguage.GetTextMsg("result_err").ToString();
 
                         fireware_upd_status = Ant.Fireware_UpdStatus.OK;
-                        item3 = result;
+                        tip = result;
                         this.Invoke(new Action(() =>
                         {
                             if (progressForm != null)
                             {
                                 progressForm.Close();
                             }
-                            FrmTips.ShowTipsSuccess(this, item3);
+                            FrmTips.ShowTipsSuccess(this, tip);
                         }));
                         break;
                     case 0x08:
@@ -524,14 +524,14 @@ namespace MelneBex
                             result = MultiLanguage.GetTextMsg("result_err").ToString() == "" ? "未知错误" : MultiLanguage.GetTextMsg("result_err").ToString();
                         upd_fireware_timer.Stop();
                         fireware_upd_status = Ant.Fireware_UpdStatus.OK;
-                        item3 = result;
+                        tip = result;
                         this.Invoke(new Action(() =>
                         {
                             if (progressForm != null)
                             {
                                 progressForm.Close();
                             }
-                            FrmTips.ShowTipsError(this, item3);
+                            FrmTips.ShowTipsError(this, tip);
                         }));
                         break;
                     case 0X09:
@@ -543,14 +543,14 @@ namespace MelneBex
                             result = MultiLanguage.GetTextMsg("result_err").ToString() == "" ? "未知错误" : MultiLanguage.GetTextMsg("result_err").ToString();
                         upd_fireware_timer.Stop();
                         fireware_upd_status = Ant.Fireware_UpdStatus.OK;
-                        item3 = result;
+                        tip = result;
                         this.Invoke(new Action(() =>
                         {
                             if (progressForm != null)
                             {
                                 progressForm.Close();
                             }
-                            FrmTips.ShowTipsError(this, item3);
+                            FrmTips.ShowTipsError(this, tip);
                         }));
                         break;
                     case 0x0a:
@@ -558,12 +558,12 @@ namespace MelneBex
                             result = AntDict.ErrorType[iret];
                         else
                             result = MultiLanguage.GetTextMsg("result_sucess").ToString() == "" ? "设置成功" : MultiLanguage.GetTextMsg("result_sucess").ToString();
-                        item3 = result;
+                        tip = result;
                         // Code 0x0a is a successful write that only takes effect once the
                         // application parameters are saved, so the tip adds that step.
                         result = ",点击【";
                         result = result + ((MultiLanguage.GetControlText("btn_SaveAppParam").ToString() == "") ? "保存应用参数" : MultiLanguage.GetControlText("btn_SaveAppParam").ToString()) + "】后生效";
-                        item3 += result;
+                        tip += result;
                         if (bBatchWrite)
                         {
                             if (CheckWriteAndRetBuf(BatchRetDataBuf, BatchWriteDataBuf))
@@ -580,7 +580,7 @@ namespace MelneBex
                         {
                             this.Invoke(new Action(() =>
                             {
-                                FrmTips.ShowTipsSuccess(this, item3);
+                                FrmTips.ShowTipsSuccess(this, tip);
                             }));
                         }
                         break;
@@ -592,10 +592,10 @@ namespace MelneBex
                             result = AntDict.ErrorType[iret];
                         else
                             result = MultiLanguage.GetTextMsg("result_sucess").ToString() == "" ? "读取成功" : MultiLanguage.GetTextMsg("result_sucess").ToString();
-                        item3 = result;
+                        tip = result;
                         this.Invoke(new Action(() =>
                         {
-                            FrmTips.ShowTipsSuccess(this, item3);
+                            FrmTips.ShowTipsSuccess(this, tip);
                         }));
                         break;
                     case 0x10:
@@ -606,14 +606,14 @@ namespace MelneBex
                         else
                             result = MultiLanguage.GetTextMsg("result_err").ToString() == "" ? "未知错误" : MultiLanguage.GetTextMsg("result_err").ToString();
                         fireware_upd_status = Ant.Fireware_UpdStatus.OK;
-                        item3 = result;
+                        tip = result;
                         this.Invoke(new Action(() =>
                         {
                             if (progressForm != null)
                             {
                                 progressForm.Close();
                             }
-                            FrmTips.ShowTipsSuccess(this, item3);
+                            FrmTips.ShowTipsSuccess(this, tip);
                         }));
                         break;
                     case 0x11:
@@ -625,14 +625,14 @@ namespace MelneBex
                             result = MultiLanguage.GetTextMsg("result_err").ToString() == "" ? "未知错误" : MultiLanguage.GetTextMsg("result_err").ToString();
                         upd_fireware_timer.Stop();
                         fireware_upd_status = Ant.Fireware_UpdStatus.OK;
-                        item3 = result;
+                        tip = result;
                         this.Invoke(new Action(() =>
                         {
                             if (progressForm != null)
                             {
                                 progressForm.Close();
                             }
-                            FrmTips.ShowTipsError(this, item3);
+                            FrmTips.ShowTipsError(this, tip);
                         }));
                         break;
                 }
