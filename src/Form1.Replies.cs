@@ -52,10 +52,9 @@ namespace MelneBex
                         txt_gprs_speed.Text = gprsDataInfo.Speed + " KM/H"; //速度
                         txt_gprs_direction.Text = gprsDataInfo.Direction + ""; //方向
                         txt_gprs_mileage.Text = gprsDataInfo.Mileage + " KM"; //里程
-                        string str_date = "";
                         // Month, day and time parts are zero-padded to two digits. For example,
                         // 2024, 3, 5 becomes 2024-03-05.
-                        str_date = gprsDataInfo.Year + "-" + gprsDataInfo.Month.ToString().PadLeft(2, '0') + "-" + gprsDataInfo.Day.ToString().PadLeft(2, '0');
+                        string str_date = gprsDataInfo.Year + "-" + gprsDataInfo.Month.ToString().PadLeft(2, '0') + "-" + gprsDataInfo.Day.ToString().PadLeft(2, '0');
                         str_date += " " + gprsDataInfo.Hour.ToString().PadLeft(2, '0') + ":" + gprsDataInfo.Minute.ToString().PadLeft(2, '0') + ":" + gprsDataInfo.Second.ToString().PadLeft(2, '0');
                         txt_gprs_datetime.Text = str_date;
 
@@ -385,7 +384,6 @@ namespace MelneBex
                         minValue += retBuff2[6];
                         readWriteIndex = retBuff2[7];
                         readWriteIndex = (ushort)((readWriteIndex << 8) + retBuff2[6]);
-                        maxValue = 0;
                         maxValue = retBuff2[9];
                         maxValue = (ushort)((maxValue << 8) + retBuff2[8]);
                         // Column 1 of ParamList is used as the display scale for this parameter.
@@ -423,7 +421,6 @@ namespace MelneBex
                         readWriteIndex = retBuff2[7];
                         readWriteIndex = (ushort)((readWriteIndex << 8) + retBuff2[6]);
 
-                        maxValue = 0;
                         maxValue = retBuff2[9];
                         maxValue = (maxValue << 8) + retBuff2[8];
                         // An index past the rows of ParamList throws here. The exception leaves
