@@ -177,12 +177,9 @@ namespace MelneBex
             {
                 rtn_paramInfo.MsgType = 2;
 
-                byte[] data = new byte[16];
-                byte num = dataBuf[2];
                 ushort add = dataBuf[4];
                 add = (ushort)((add << 8) + dataBuf[3]);
                 byte len = dataBuf[5];
-                ushort[] buffer16 = new ushort[256];
                
                 // add is a byte address; dividing by two rounds up to a 16-bit word index. For
                 // example, an add of 0x34 gives a StartPoint of 26.
@@ -194,9 +191,6 @@ namespace MelneBex
                     ushort temp = dataBuf[i + 7];
                     temp <<= 8;
                     temp += dataBuf[i + 6];
-                    // buffer16 is indexed by the byte offset i and not i / 2, so only its even
-                    // slots are filled.
-                    buffer16[i] = temp;
                     // This writes the shared parameter array directly at word (i + add) / 2, so
                     // the reply updates it before ShowBatteryParams copies the same values again
                     // from StartPoint.
@@ -224,19 +218,15 @@ namespace MelneBex
             {
                 rtn_paramInfo.MsgType = 2;
 
-                byte[] data = new byte[16];
-                byte num = dataBuf[2];
                 ushort add = dataBuf[4];
                 add = (ushort)((add << 8) + dataBuf[3]);
                 byte len = dataBuf[5];
-                ushort[] buffer16 = new ushort[256];
                 rtn_paramInfo.StartPoint = add / 2;
                 for (int i = 0; i < len; i += 2)
                 {
                     ushort temp = dataBuf[i + 7];
                     temp <<= 8;
                     temp += dataBuf[i + 6];
-                    buffer16[i] = temp;
                     // Cellular parameters go into the same UART3_BUF_PARAM array as the battery
                     // parameters, at word (i + add) / 2.
                     UART3_BUF_PARAM[(i + add) / 2] = temp;
