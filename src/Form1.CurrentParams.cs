@@ -387,8 +387,7 @@ namespace MelneBex
             ulong time_track = 0uL;
             for (int i2 = 0; i2 < 3; i2++)
             {
-                ushort iAddress = 0;
-                iAddress = (ushort)i2;
+                ushort iAddress = (ushort)i2;
                 time_track = 0uL;
                 bSyslog_Response = false;
                 byte[] byteArray = Helper.ReadData(iAddress, 0, 3);
@@ -405,7 +404,7 @@ namespace MelneBex
                     Thread.Sleep(200);
                     // The sum stays far below any overflow. It never goes past 10000 before the
                     // check above stops the loop.
-                    time_track = (ulong)((long)time_track + 200L);
+                    time_track += 200;
                 }
             }
         }
@@ -418,8 +417,7 @@ namespace MelneBex
         {
             Control.CheckForIllegalCrossThreadCalls = false;
             bSyslog_Response = false;
-            ushort num = iAddress;
-            byte[] byteArray = Helper.ReadData(num, 0, 3);
+            byte[] byteArray = Helper.ReadData(iAddress, 0, 3);
             SendByte(byteArray);
         }
 
@@ -432,7 +430,7 @@ namespace MelneBex
             Control.CheckForIllegalCrossThreadCalls = false;
             bSyslog_Response = false;
             // The ushort cast wraps silently if the sum goes past 65535. Page 1 adds no offset.
-            ushort iAddress2 = (ushort)((int)iAddress + (StaticData.UNIT_CurrPageIndex - 1) * StaticData.UNIT_Page_Num);
+            ushort iAddress2 = (ushort)(iAddress + (StaticData.UNIT_CurrPageIndex - 1) * StaticData.UNIT_Page_Num);
             byte[] byteArray = Helper.ReadData(iAddress2, 0, 3);
             SendByte(byteArray);
         }
@@ -470,7 +468,7 @@ namespace MelneBex
                 {
                     Console.Write(".");
                     Thread.Sleep(100);
-                    time_track = (ulong)((long)time_track + 100L);
+                    time_track += 100;
                     // The check runs after the increment, so the wait ends after 11 polls (about
                     // 1100 ms). After that the next address is sent even with no reply.
                     if (time_track > 1000)
