@@ -385,9 +385,9 @@ namespace MelneBex
             // it turns true or when the timeout hits.
             bSyslog_Response = false;
             ulong time_track = 0uL;
-            for (int i2 = 0; i2 < 3; i2++)
+            for (int i = 0; i < 3; i++)
             {
-                ushort iAddress = (ushort)i2;
+                ushort iAddress = (ushort)i;
                 time_track = 0uL;
                 bSyslog_Response = false;
                 byte[] byteArray = Helper.ReadData(iAddress, 0, 3);
@@ -430,8 +430,8 @@ namespace MelneBex
             Control.CheckForIllegalCrossThreadCalls = false;
             bSyslog_Response = false;
             // The ushort cast wraps silently if the sum goes past 65535. Page 1 adds no offset.
-            ushort iAddress2 = (ushort)(iAddress + (StaticData.UNIT_CurrPageIndex - 1) * StaticData.UNIT_Page_Num);
-            byte[] byteArray = Helper.ReadData(iAddress2, 0, 3);
+            ushort address = (ushort)(iAddress + (StaticData.UNIT_CurrPageIndex - 1) * StaticData.UNIT_Page_Num);
+            byte[] byteArray = Helper.ReadData(address, 0, 3);
             SendByte(byteArray);
         }
 
@@ -452,14 +452,14 @@ namespace MelneBex
             }));
             bSyslog_Response = false;
             ulong time_track = 0uL;
-            for (int i2 = 0; i2 < StaticData.UNIT_Page_Num; i2++)
+            for (int i = 0; i < StaticData.UNIT_Page_Num; i++)
             {
                 ushort iAddress = 0;
                 time_track = 0uL;
                 bSyslog_Response = false;
                 // For example, index 1 with UNIT_Page_Num 10 requests addresses 10 to 19. The cast
                 // wraps past 65535.
-                iAddress = (ushort)(StaticData.UNIT_CurrPageIndex * StaticData.UNIT_Page_Num + i2);
+                iAddress = (ushort)(StaticData.UNIT_CurrPageIndex * StaticData.UNIT_Page_Num + i);
                 byte[] byteArray = Helper.ReadData(iAddress, 0, 3);
                 SendByte(byteArray);
                 // The next record is not sent until a reply has been flagged and the CTS line is
