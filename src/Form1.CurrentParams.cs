@@ -112,7 +112,7 @@ namespace MelneBex
         /// </summary>
         private void btn_MOS_UT_Warning_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_MOS_UT_Warning.Text, (string)this.txt_MOS_UT_Warning.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_MOS_UT_Warning.Text, this.txt_MOS_UT_Warning.PatternString);
             if (!regexResult)
             {
                 // Falls back to the built-in default message when the localized text for the key
@@ -166,7 +166,7 @@ namespace MelneBex
 
         private void btn_MOS_UT_Warning_Recover_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_MOS_UT_Warning_Recover.Text, (string)this.txt_MOS_UT_Warning_Recover.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_MOS_UT_Warning_Recover.Text, this.txt_MOS_UT_Warning_Recover.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -207,7 +207,7 @@ namespace MelneBex
         /// </summary>
         private void btn_Pack_CH_UT_Warning_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_Pack_CH_UT_Warning.Text, (string)this.txt_Pack_CH_UT_Warning.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_Pack_CH_UT_Warning.Text, this.txt_Pack_CH_UT_Warning.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -249,7 +249,7 @@ namespace MelneBex
 
         private void btn_Pack_CH_UT_Warning_Recover_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_Pack_CH_UT_Warning_Recover.Text, (string)this.txt_Pack_CH_UT_Warning_Recover.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_Pack_CH_UT_Warning_Recover.Text, this.txt_Pack_CH_UT_Warning_Recover.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -286,7 +286,7 @@ namespace MelneBex
 
         private void btn_Pack_DIS_UT_Warning_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_Pack_DIS_UT_Warning.Text, (string)this.txt_Pack_DIS_UT_Warning.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_Pack_DIS_UT_Warning.Text, this.txt_Pack_DIS_UT_Warning.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -323,7 +323,7 @@ namespace MelneBex
 
         private void btn_Pack_DIS_UT_Warning_Recover_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_Pack_DIS_UT_Warning_Recover.Text, (string)this.txt_Pack_DIS_UT_Warning_Recover.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_Pack_DIS_UT_Warning_Recover.Text, this.txt_Pack_DIS_UT_Warning_Recover.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -492,7 +492,7 @@ namespace MelneBex
         /// </summary>
         private void btn_CH_OC_Protect_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_CH_OC_Protect.Text, (string)this.txt_CH_OC_Protect.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_CH_OC_Protect.Text, this.txt_CH_OC_Protect.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -532,7 +532,7 @@ namespace MelneBex
 
         private void btn_CH_OC_Protect_Delay_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_CH_OC_Protect_Delay.Text, (string)this.txt_CH_OC_Protect_Delay.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_CH_OC_Protect_Delay.Text, this.txt_CH_OC_Protect_Delay.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -571,7 +571,7 @@ namespace MelneBex
 
         private void btn_DIS_OC_Protect_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_DIS_OC_Protect.Text, (string)this.txt_DIS_OC_Protect.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_DIS_OC_Protect.Text, this.txt_DIS_OC_Protect.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -610,7 +610,7 @@ namespace MelneBex
 
         private void btn_DIS_OC_Protect_Delay_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_DIS_OC_Protect_Delay.Text, (string)this.txt_DIS_OC_Protect_Delay.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_DIS_OC_Protect_Delay.Text, this.txt_DIS_OC_Protect_Delay.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -647,7 +647,7 @@ namespace MelneBex
 
         private void btn_DIS_OC2_Protect_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_DIS_OC2_Protect.Text, (string)this.txt_DIS_OC2_Protect.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_DIS_OC2_Protect.Text, this.txt_DIS_OC2_Protect.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -689,7 +689,7 @@ namespace MelneBex
         /// </summary>
         private void btn_DIS_OC2_Protect_Delay_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_DIS_OC2_Protect_Delay.Text, (string)this.txt_DIS_OC2_Protect_Delay.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_DIS_OC2_Protect_Delay.Text, this.txt_DIS_OC2_Protect_Delay.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -726,7 +726,7 @@ namespace MelneBex
 
         private void btn_Short_Circuit_Current_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_Short_Circuit_Current.Text, (string)this.txt_Short_Circuit_Current.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_Short_Circuit_Current.Text, this.txt_Short_Circuit_Current.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -768,7 +768,7 @@ namespace MelneBex
         /// </summary>
         private void btn_Short_Circuit_Delay_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_Short_Circuit_Delay.Text, (string)this.txt_Short_Circuit_Delay.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_Short_Circuit_Delay.Text, this.txt_Short_Circuit_Delay.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -805,7 +805,7 @@ namespace MelneBex
 
         private void btn_CH_OC_Warning_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_CH_OC_Warning.Text, (string)this.txt_CH_OC_Warning.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_CH_OC_Warning.Text, this.txt_CH_OC_Warning.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -844,7 +844,7 @@ namespace MelneBex
 
         private void btn_CH_OC_Warning_Recover_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_CH_OC_Warning_Recover.Text, (string)this.txt_CH_OC_Warning_Recover.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_CH_OC_Warning_Recover.Text, this.txt_CH_OC_Warning_Recover.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -881,7 +881,7 @@ namespace MelneBex
 
         private void btn_DIS_OC_Warning_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_DIS_OC_Warning.Text, (string)this.txt_DIS_OC_Warning.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_DIS_OC_Warning.Text, this.txt_DIS_OC_Warning.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -918,7 +918,7 @@ namespace MelneBex
 
         private void btn_DIS_OC_Warning_Recover_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_DIS_OC_Warning_Recover.Text, (string)this.txt_DIS_OC_Warning_Recover.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_DIS_OC_Warning_Recover.Text, this.txt_DIS_OC_Warning_Recover.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -955,7 +955,7 @@ namespace MelneBex
 
         private void btn_Pack_SOC1_Warning_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_Pack_SOC1_Warning.Text, (string)this.txt_Pack_SOC1_Warning.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_Pack_SOC1_Warning.Text, this.txt_Pack_SOC1_Warning.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
@@ -994,7 +994,7 @@ namespace MelneBex
 
         private void btn_Pack_SOC2_Warning_write_Click(object sender, EventArgs e)
         {
-            bool regexResult = Regex.IsMatch((string)this.txt_Pack_SOC2_Warning.Text, (string)this.txt_Pack_SOC2_Warning.PatternString);
+            bool regexResult = Regex.IsMatch(this.txt_Pack_SOC2_Warning.Text, this.txt_Pack_SOC2_Warning.PatternString);
             if (!regexResult)
             {
                 FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
