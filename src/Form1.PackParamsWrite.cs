@@ -298,7 +298,6 @@ namespace MelneBex
                     settingValue[6] = (ushort)(temp64 >> 16);
                     //循环充放电量
                     vGetValueTemp = (decimal)0;
-                    temp64 = 0;
                     decimal.TryParse(txt_Pack_Remain_AH_Set_L.Text.ToString().Trim(), out vGetValueTemp);
                     // 1.5 gives 1500000 (0x0016E360), which splits into low 0xE360 and high
                     // 0x0016.
@@ -308,7 +307,6 @@ namespace MelneBex
                     settingValue[8] = tempValue;
                     //累计充放电量
                     vGetValueTemp = (decimal)0;
-                    temp64 = 0;
                     decimal.TryParse(txt_Pack_All_AH_Set_L.Text.ToString().Trim(), out vGetValueTemp);
                     temp64 = (UInt64)(vGetValueTemp * 1000000);
                     // The same low/high split is used as for registers 5/6 and 7/8.
@@ -543,7 +541,6 @@ namespace MelneBex
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[54] = tempValue;
                     //柜号
-                    vGetValueTemp = 0;
                     byte[] ID = Helper.StringPadRight(txt_PACK_ID.Text.ToString().Trim(), 32, 0);
 
                     #endregion
@@ -557,7 +554,7 @@ namespace MelneBex
                         // BitConverter uses the machine's byte order, which is little-endian on
                         // the x86/x64 Windows hosts this targets. So each register goes out low
                         // byte first, for example 2750 (0x0ABE) becomes BE 0A.
-                        byte[] getOneRegValue = BitConverter.GetBytes((UInt16)settingValue[i]);
+                        byte[] getOneRegValue = BitConverter.GetBytes(settingValue[i]);
                         for (int j = 0; j < getOneRegValue.Length; j++)
                         {
                             RegisterByte[left_index] = getOneRegValue[j];
