@@ -440,7 +440,7 @@ namespace MelneBex
         /// zero-based. The caption therefore shows index + 1, while the overload above subtracts 1,
         /// so the two read the same page only if the index is shifted between them.
         /// </summary>
-        private void send_SystemLog_readOneRecord()
+        private void send_SystemLog_readPage()
         {
             Control.CheckForIllegalCrossThreadCalls = false;
             this.Invoke(new Action(() =>

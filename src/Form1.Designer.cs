@@ -238,7 +238,7 @@ namespace MelneBex
             this.txt_V_SOC_Tab_10 = new TextBoxRegex { Name = "txt_V_SOC_Tab_10", PatternString = PatX1000 };
             this.btn_V_SOC_Tab_10_read = new Button { Name = "btn_V_SOC_Tab_10_read", Text = "读取" };
             this.btn_V_SOC_Tab_10_write = new Button { Name = "btn_V_SOC_Tab_10_write", Text = "设置" };
-            this.txt_V_SOC_Tab_0_read = new TextBoxRegex { Name = "txt_V_SOC_Tab_0_read", PatternString = PatX1000 };
+            this.txt_V_SOC_Tab_0 = new TextBoxRegex { Name = "txt_V_SOC_Tab_0", PatternString = PatX1000 };
             this.btn_V_SOC_Tab_0_read = new Button { Name = "btn_V_SOC_Tab_0_read", Text = "读取" };
             this.btn_V_SOC_Tab_0_write = new Button { Name = "btn_V_SOC_Tab_0_write", Text = "设置" };
             this.txt_SOC_Adjusting_Mode = new TextBoxRegex { Name = "txt_SOC_Adjusting_Mode", PatternString = PatU16 };
@@ -1173,7 +1173,7 @@ namespace MelneBex
             AddRow(this.flowPage6, "cap_txt_V_SOC_Tab_30", "30%SOC对应电压(V)", this.txt_V_SOC_Tab_30, this.btn_V_SOC_Tab_30_read, this.btn_V_SOC_Tab_30_write);
             AddRow(this.flowPage6, "cap_txt_V_SOC_Tab_20", "20%SOC对应电压(V)", this.txt_V_SOC_Tab_20, this.btn_V_SOC_Tab_20_read, this.btn_V_SOC_Tab_20_write);
             AddRow(this.flowPage6, "cap_txt_V_SOC_Tab_10", "10%SOC对应电压(V)", this.txt_V_SOC_Tab_10, this.btn_V_SOC_Tab_10_read, this.btn_V_SOC_Tab_10_write);
-            AddRow(this.flowPage6, "cap_txt_V_SOC_Tab_0_read", "0%SOC对应电压(V)", this.txt_V_SOC_Tab_0_read, this.btn_V_SOC_Tab_0_read, this.btn_V_SOC_Tab_0_write);
+            AddRow(this.flowPage6, "cap_txt_V_SOC_Tab_0", "0%SOC对应电压(V)", this.txt_V_SOC_Tab_0, this.btn_V_SOC_Tab_0_read, this.btn_V_SOC_Tab_0_write);
             AddRow(this.flowPage6, "cap_txt_SOC_Adjusting_Mode", "SOC修正模式", this.txt_SOC_Adjusting_Mode, this.btn_SOC_Adjusting_Mode_read, this.btn_SOC_Adjusting_Mode_write);
             this.flowPage6.Controls.Add(this.sec_p5_15);
             AddRow(this.flowPage6, "cap_txt_CELL_Connect_R_1", "电芯连接电阻1(mΩ)", this.txt_CELL_Connect_R_1, this.btn_CELL_Connect_R_1_read, this.btn_CELL_Connect_R_1_write);
@@ -2244,7 +2244,7 @@ namespace MelneBex
         private TextBoxRegex txt_V_SOC_Tab_10;
         private Button btn_V_SOC_Tab_10_read;
         private Button btn_V_SOC_Tab_10_write;
-        private TextBoxRegex txt_V_SOC_Tab_0_read;
+        private TextBoxRegex txt_V_SOC_Tab_0;
         private Button btn_V_SOC_Tab_0_read;
         private Button btn_V_SOC_Tab_0_write;
         private TextBoxRegex txt_SOC_Adjusting_Mode;

@@ -309,7 +309,7 @@ namespace MelneBex
             txt_V_SOC_Tab_30.Text = "";
             txt_V_SOC_Tab_20.Text = "";
             txt_V_SOC_Tab_10.Text = "";
-            txt_V_SOC_Tab_0_read.Text = "";
+            txt_V_SOC_Tab_0.Text = "";
             txt_CELL_Connect_R_1.Text = "";
             txt_CELL_Connect_R_2.Text = "";
             txt_CELL_Connect_R_3.Text = "";

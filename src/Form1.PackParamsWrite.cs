@@ -369,7 +369,7 @@ namespace MelneBex
                     // This field is read without a pattern check above, so non-numeric text falls
                     // back to 0 through TryParse. A negative or too-large value still throws on
                     // the cast.
-                    decimal.TryParse(txt_V_SOC_Tab_0_read.Text.ToString().Trim(), out vGetValueTemp);
+                    decimal.TryParse(txt_V_SOC_Tab_0.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[21] = tempValue;
                     //SOC校准模式

@@ -451,7 +451,7 @@ namespace MelneBex
         /// <param name="e"></param>
         private void btn_V_SOC_Tab_0_read_Click(object sender, EventArgs e)
         {
-            txt_V_SOC_Tab_0_read.Text = "";
+            txt_V_SOC_Tab_0.Text = "";
             SendByte(Helper.ReadData(194, 2, 2));
         }
 
@@ -462,9 +462,9 @@ namespace MelneBex
         /// <param name="e"></param>
         private void btn_V_SOC_Tab_0_write_Click(object sender, EventArgs e)
         {
-            // The 0% point reads and writes the same box, txt_V_SOC_Tab_0_read, so a value just
+            // The 0% point reads and writes the same box, txt_V_SOC_Tab_0, so a value just
             // read can be written back unchanged.
-            if (!Regex.IsMatch(txt_V_SOC_Tab_0_read.Text, txt_V_SOC_Tab_0_read.PatternString))
+            if (!Regex.IsMatch(txt_V_SOC_Tab_0.Text, txt_V_SOC_Tab_0.PatternString))
             {
                 FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
                 return;
@@ -473,7 +473,7 @@ namespace MelneBex
             try
             {
                 decimal num = 0;
-                decimal.TryParse(txt_V_SOC_Tab_0_read.Text, out num);
+                decimal.TryParse(txt_V_SOC_Tab_0.Text, out num);
                 UInt16 value = (UInt16)(num * 1000);
                 byte[] valuebyte = BitConverter.GetBytes(value);
                 // Address 194 is the last voltage point in table 1.

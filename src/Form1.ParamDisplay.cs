@@ -211,7 +211,7 @@ namespace MelneBex
             p.Add((162, 4, 1000000, new object[] { txt_Pack_Physics_AH_L, txtQuick_Pack_Physics_AH, txtBatchDCWLRL }));
             p.Add((166, 4, 1000000, new object[] { txt_Pack_Remain_AH_Set_L, txtBatchSYRL }));
             p.Add((170, 4, 1000000, new object[] { txt_Pack_All_AH_Set_L, txtBatchZGXHRL }));
-            Control[] soc = { txt_V_SOC_Tab_100, txt_V_SOC_Tab_90, txt_V_SOC_Tab_80, txt_V_SOC_Tab_70, txt_V_SOC_Tab_60, txt_V_SOC_Tab_50, txt_V_SOC_Tab_40, txt_V_SOC_Tab_30, txt_V_SOC_Tab_20, txt_V_SOC_Tab_10, txt_V_SOC_Tab_0_read };
+            Control[] soc = { txt_V_SOC_Tab_100, txt_V_SOC_Tab_90, txt_V_SOC_Tab_80, txt_V_SOC_Tab_70, txt_V_SOC_Tab_60, txt_V_SOC_Tab_50, txt_V_SOC_Tab_40, txt_V_SOC_Tab_30, txt_V_SOC_Tab_20, txt_V_SOC_Tab_10, txt_V_SOC_Tab_0 };
             Control[] socBatch = { txtBatchDTDY100, txtBatchDTDY90, txtBatchDTDY80, txtBatchDTDY70, txtBatchDTDY60, txtBatchDTDY50, txtBatchDTDY40, txtBatchDTDY30, txtBatchDTDY20, txtBatchDTDY10, txtBatchDTDY0 };
             for (int n = 0; n < soc.Length; n++)
             {
