@@ -117,25 +117,25 @@ namespace MelneBex
             {
                 // Falls back to the built-in default message when the localized text for the key
                 // is empty.
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
+                        ushort value = 0;
+                        decimal dec = 0;
                         // If parsing fails, the out value is 0, so 0 would be written. The pattern
                         // check above is what stands between bad text and the device.
-                        decimal.TryParse(txt_MOS_UT_Warning.Text, out result2);
+                        decimal.TryParse(txt_MOS_UT_Warning.Text, out dec);
                         // Converting decimal to ushort truncates toward zero, so 12.9 is sent as
                         // 12. A value below 0 or above 65535 throws OverflowException, which the
                         // catch turns into an error tip, and nothing is sent.
-                        result = (ushort)result2;
+                        value = (ushort)dec;
                         // BitConverter uses the machine's byte order, which is little-endian on
                         // Windows. For example, 300 becomes bytes 0x2C, 0x01.
-                        byte[] data = BitConverter.GetBytes(result);
+                        byte[] data = BitConverter.GetBytes(value);
                         // Function 34 is the write. Each register is 2 bytes wide, so neighbouring
                         // limits sit 2 addresses apart (88, 90, 92, ...).
                         byte[] byteArray = Helper.WriteData(88, 2, 34, data);
@@ -147,7 +147,7 @@ namespace MelneBex
                 {
                     // Shows the exception text, such as the overflow from the cast, and returns
                     // without sending.
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -169,18 +169,18 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_MOS_UT_Warning_Recover.Text, this.txt_MOS_UT_Warning_Recover.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_MOS_UT_Warning_Recover.Text, out result2);
-                        result = (ushort)result2;
-                        byte[] data = BitConverter.GetBytes(result);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_MOS_UT_Warning_Recover.Text, out dec);
+                        value = (ushort)dec;
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(90, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -188,7 +188,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -210,7 +210,7 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_Pack_CH_UT_Warning.Text, this.txt_Pack_CH_UT_Warning.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
@@ -219,13 +219,13 @@ namespace MelneBex
                     {
                         // Signed here, unlike the ushort MOS limits at 88 and 90. Keep the
                         // read-side decoding for 92 to 98 signed to match.
-                        short result = 0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_Pack_CH_UT_Warning.Text, out result2);
+                        short value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_Pack_CH_UT_Warning.Text, out dec);
                         // A decimal-to-short conversion truncates toward zero and throws outside
                         // the range -32768 to 32767. The catch reports that.
-                        result = (short)result2;
-                        byte[] data = BitConverter.GetBytes(result);
+                        value = (short)dec;
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(92, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -233,7 +233,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -252,18 +252,18 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_Pack_CH_UT_Warning_Recover.Text, this.txt_Pack_CH_UT_Warning_Recover.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        short result = 0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_Pack_CH_UT_Warning_Recover.Text, out result2);
-                        result = (short)result2;
-                        byte[] data = BitConverter.GetBytes(result);
+                        short value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_Pack_CH_UT_Warning_Recover.Text, out dec);
+                        value = (short)dec;
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(94, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -271,7 +271,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -289,18 +289,18 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_Pack_DIS_UT_Warning.Text, this.txt_Pack_DIS_UT_Warning.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        short result = 0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_Pack_DIS_UT_Warning.Text, out result2);
-                        result = (short)result2;
-                        byte[] data = BitConverter.GetBytes(result);
+                        short value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_Pack_DIS_UT_Warning.Text, out dec);
+                        value = (short)dec;
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(96, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -308,7 +308,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -326,18 +326,18 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_Pack_DIS_UT_Warning_Recover.Text, this.txt_Pack_DIS_UT_Warning_Recover.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        short result = 0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_Pack_DIS_UT_Warning_Recover.Text, out result2);
-                        result = (short)result2;
-                        byte[] data = BitConverter.GetBytes(result);
+                        short value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_Pack_DIS_UT_Warning_Recover.Text, out dec);
+                        value = (short)dec;
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(98, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -345,7 +345,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -495,21 +495,21 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_CH_OC_Protect.Text, this.txt_CH_OC_Protect.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_CH_OC_Protect.Text, out result2);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_CH_OC_Protect.Text, out dec);
                         // Sent in tenths. An entry of 12.5 becomes 125 and 12.34 becomes 123,
                         // because the fraction left after scaling is truncated. Entries above
                         // 6553.5 overflow and are rejected by the catch.
-                        result = (ushort)(result2 * 10m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        value = (ushort)(dec * 10m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(104, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -517,7 +517,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -535,20 +535,20 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_CH_OC_Protect_Delay.Text, this.txt_CH_OC_Protect_Delay.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_CH_OC_Protect_Delay.Text, out result2);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_CH_OC_Protect_Delay.Text, out dec);
                         // Multiplying by 1 leaves the value unscaled, so delays go out in whole
                         // units and the fraction is dropped.
-                        result = (ushort)(result2 * 1m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        value = (ushort)(dec * 1m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(106, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -556,7 +556,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -574,20 +574,20 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_DIS_OC_Protect.Text, this.txt_DIS_OC_Protect.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_DIS_OC_Protect.Text, out result2);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_DIS_OC_Protect.Text, out dec);
                         // Discharge over-current protection is scaled by 10 like the charge limit
                         // at 104. The read side has to divide by 10 to show the same number.
-                        result = (ushort)(result2 * 10m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        value = (ushort)(dec * 10m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(108, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -595,7 +595,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -613,18 +613,18 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_DIS_OC_Protect_Delay.Text, this.txt_DIS_OC_Protect_Delay.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_DIS_OC_Protect_Delay.Text, out result2);
-                        result = (ushort)(result2 * 1m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_DIS_OC_Protect_Delay.Text, out dec);
+                        value = (ushort)(dec * 1m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(110, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -632,7 +632,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -650,20 +650,20 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_DIS_OC2_Protect.Text, this.txt_DIS_OC2_Protect.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_DIS_OC2_Protect.Text, out result2);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_DIS_OC2_Protect.Text, out dec);
                         // The second discharge over-current level also goes out in tenths. For
                         // example, 20.0 is sent as 200.
-                        result = (ushort)(result2 * 10m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        value = (ushort)(dec * 10m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(112, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -671,7 +671,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -692,18 +692,18 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_DIS_OC2_Protect_Delay.Text, this.txt_DIS_OC2_Protect_Delay.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_DIS_OC2_Protect_Delay.Text, out result2);
-                        result = (ushort)(result2 * 1m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_DIS_OC2_Protect_Delay.Text, out dec);
+                        value = (ushort)(dec * 1m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(114, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -711,7 +711,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -729,20 +729,20 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_Short_Circuit_Current.Text, this.txt_Short_Circuit_Current.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_Short_Circuit_Current.Text, out result2);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_Short_Circuit_Current.Text, out dec);
                         // Short-circuit current is sent unscaled, unlike the other current limits,
                         // which are sent in tenths.
-                        result = (ushort)(result2 * 1m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        value = (ushort)(dec * 1m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(116, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -750,7 +750,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -771,18 +771,18 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_Short_Circuit_Delay.Text, this.txt_Short_Circuit_Delay.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_Short_Circuit_Delay.Text, out result2);
-                        result = (ushort)(result2 * 1m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_Short_Circuit_Delay.Text, out dec);
+                        value = (ushort)(dec * 1m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(118, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -790,7 +790,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -808,20 +808,20 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_CH_OC_Warning.Text, this.txt_CH_OC_Warning.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_CH_OC_Warning.Text, out result2);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_CH_OC_Warning.Text, out dec);
                         // Warning and recover currents at 124 to 130 are all sent in tenths. For
                         // example, 5.5 becomes 55.
-                        result = (ushort)(result2 * 10m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        value = (ushort)(dec * 10m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(124, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -829,7 +829,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -847,18 +847,18 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_CH_OC_Warning_Recover.Text, this.txt_CH_OC_Warning_Recover.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_CH_OC_Warning_Recover.Text, out result2);
-                        result = (ushort)(result2 * 10m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_CH_OC_Warning_Recover.Text, out dec);
+                        value = (ushort)(dec * 10m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(126, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -866,7 +866,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -884,18 +884,18 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_DIS_OC_Warning.Text, this.txt_DIS_OC_Warning.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_DIS_OC_Warning.Text, out result2);
-                        result = (ushort)(result2 * 10m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_DIS_OC_Warning.Text, out dec);
+                        value = (ushort)(dec * 10m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(128, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -903,7 +903,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -921,18 +921,18 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_DIS_OC_Warning_Recover.Text, this.txt_DIS_OC_Warning_Recover.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_DIS_OC_Warning_Recover.Text, out result2);
-                        result = (ushort)(result2 * 10m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_DIS_OC_Warning_Recover.Text, out dec);
+                        value = (ushort)(dec * 10m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(130, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -940,7 +940,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -958,20 +958,20 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_Pack_SOC1_Warning.Text, this.txt_Pack_SOC1_Warning.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_Pack_SOC1_Warning.Text, out result2);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_Pack_SOC1_Warning.Text, out dec);
                         // The charge-level warning is sent as a whole number, so 20.7 is written
                         // as 20. Negative input throws and is reported.
-                        result = (ushort)(result2 * 1m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        value = (ushort)(dec * 1m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(132, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -979,7 +979,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
@@ -997,19 +997,19 @@ namespace MelneBex
             bool regexResult = Regex.IsMatch(this.txt_Pack_SOC2_Warning.Text, this.txt_Pack_SOC2_Warning.PatternString);
             if (!regexResult)
             {
-                FrmTips.ShowTipsError((Form)this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
+                FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
             else
             {
                 try
                 {
                     {
-                        ushort result = (ushort)0;
-                        decimal result2 = default(decimal);
-                        decimal.TryParse(txt_Pack_SOC2_Warning.Text, out result2);
+                        ushort value = 0;
+                        decimal dec = 0;
+                        decimal.TryParse(txt_Pack_SOC2_Warning.Text, out dec);
                         // The second charge-level warning is unscaled, like the first at 132.
-                        result = (ushort)(result2 * 1m);
-                        byte[] data = BitConverter.GetBytes(result);
+                        value = (ushort)(dec * 1m);
+                        byte[] data = BitConverter.GetBytes(value);
                         byte[] byteArray = Helper.WriteData(134, 2, 34, data);
                         SendByte(byteArray);
                         return;
@@ -1017,7 +1017,7 @@ namespace MelneBex
                 }
                 catch (Exception ex)
                 {
-                    FrmTips.ShowTipsError((Form)this, ex.Message.ToString());
+                    FrmTips.ShowTipsError(this, ex.Message.ToString());
                     return;
                 }
             }
