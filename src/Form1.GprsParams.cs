@@ -701,23 +701,17 @@ namespace MelneBex
                 ushort num = 0;
                 ushort num2 = 0;
                 decimal d;
-                d = default(decimal);
                 int num3 = 0;
                 // Sized to hold exactly the 52 bytes that the loops below fill. The running index
                 // num ends at 52.
                 byte[] array5 = new byte[52];
-                d = default(decimal);
-                num = 0;
                 // The server text is trimmed, then padded to 32 bytes so that the user name always
                 // lands at offset 32 of the frame.
                 byte[] array = Helper.StringPadRight(this.txt_datarec_upd_server.Text.ToString().Trim(), 32, 0);
                num3 = 0;
                 while (num3 < array.Length)
                 {
-                    byte[] array2 = array5;
-                    ushort num1 = num;
-                    num = (ushort)(num1 + 1);
-                    array2[num1] = array[num3];
+                    array5[num++] = array[num3];
                     num3++;
                 }
                // The user name fills bytes 32 to 39. The slot is 8 bytes, to match the single
@@ -726,10 +720,7 @@ namespace MelneBex
                 num3 = 0;
                 while (num3 < array.Length)
                 {
-                    byte[] array3 = array5;
-                    ushort num4 = num;
-                    num = (ushort)(num4 + 1);
-                    array3[num4] = array[num3];
+                    array5[num++] = array[num3];
                     num3++;
                 }
                // The password fills bytes 40 to 47. The slot is 8 bytes, to match the single write
@@ -738,15 +729,11 @@ namespace MelneBex
                 num3 = 0;
                 while (num3 < array.Length)
                 {
-                    byte[] array4 = array5;
-                   ushort num5 = num;
-                    num = (ushort)(num5 + 1);
-                    array4[num5] = array[num3];
+                    array5[num++] = array[num3];
                     num3++;
                 }
 
-                d = default(decimal);
-                // If the text does not parse, d stays 0 and 0 is written.
+                // If the text does not parse, TryParse sets d to 0 and 0 is written.
                 decimal.TryParse(this.txt_file_port.Text.ToString().Trim(), out d);
                 // A decimal-to-ushort cast drops any fraction, so 12.7 becomes 12. A value outside
                 // 0 to 65535 throws OverflowException, which the catch below reports, and the
@@ -758,10 +745,7 @@ namespace MelneBex
                 num3 = 0;
                 while (num3 < array.Length)
                 {
-                    byte[] array5x = array5;
-                    ushort num6 = num;
-                    num = (ushort)(num6 + 1);
-                    array5x[num6] = array[num3];
+                    array5[num++] = array[num3];
                     num3++;
                 }
 
@@ -774,10 +758,7 @@ namespace MelneBex
                 num3 = 0;
                 while (num3 < array.Length)
                 {
-                    byte[] array6x = array5;
-                    ushort num7 = num;
-                    num = (ushort)(num7 + 1);
-                    array6x[num7] = array[num3];
+                    array5[num++] = array[num3];
                     num3++;
                 }
                 // The bulk frame starts at 198 and is 52 bytes long: 32 + 8 + 8 + 2 + 2. This
