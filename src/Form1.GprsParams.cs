@@ -698,39 +698,39 @@ namespace MelneBex
             }
             try
             {
-                ushort num = 0;
-                ushort num2 = 0;
+                ushort pos = 0;
+                ushort value = 0;
                 decimal d;
-                int num3 = 0;
+                int i = 0;
                 // Sized to hold exactly the 52 bytes that the loops below fill. The running index
-                // num ends at 52.
-                byte[] array5 = new byte[52];
+                // pos ends at 52.
+                byte[] data = new byte[52];
                 // The server text is trimmed, then padded to 32 bytes so that the user name always
                 // lands at offset 32 of the frame.
-                byte[] array = Helper.StringPadRight(this.txt_datarec_upd_server.Text.ToString().Trim(), 32, 0);
-               num3 = 0;
-                while (num3 < array.Length)
+                byte[] bytes = Helper.StringPadRight(this.txt_datarec_upd_server.Text.ToString().Trim(), 32, 0);
+               i = 0;
+                while (i < bytes.Length)
                 {
-                    array5[num++] = array[num3];
-                    num3++;
+                    data[pos++] = bytes[i];
+                    i++;
                 }
                // The user name fills bytes 32 to 39. The slot is 8 bytes, to match the single
                // write at 230.
-               array = Helper.StringPadRight(this.txt_username.Text.ToString().Trim(), 8, 0);
-                num3 = 0;
-                while (num3 < array.Length)
+               bytes = Helper.StringPadRight(this.txt_username.Text.ToString().Trim(), 8, 0);
+                i = 0;
+                while (i < bytes.Length)
                 {
-                    array5[num++] = array[num3];
-                    num3++;
+                    data[pos++] = bytes[i];
+                    i++;
                 }
                // The password fills bytes 40 to 47. The slot is 8 bytes, to match the single write
                // at 238.
-               array = Helper.StringPadRight(this.txt_pwd.Text.ToString().Trim(), 8, 0);
-                num3 = 0;
-                while (num3 < array.Length)
+               bytes = Helper.StringPadRight(this.txt_pwd.Text.ToString().Trim(), 8, 0);
+                i = 0;
+                while (i < bytes.Length)
                 {
-                    array5[num++] = array[num3];
-                    num3++;
+                    data[pos++] = bytes[i];
+                    i++;
                 }
 
                 // If the text does not parse, TryParse sets d to 0 and 0 is written.
@@ -738,34 +738,34 @@ namespace MelneBex
                 // A decimal-to-ushort cast drops any fraction, so 12.7 becomes 12. A value outside
                 // 0 to 65535 throws OverflowException, which the catch below reports, and the
                 // frame is not sent.
-                num2 = (ushort)d;
+                value = (ushort)d;
                 // Two bytes in machine byte order. On little-endian Windows, 8080 (0x1F90) gives
                 // 0x90 then 0x1F, in bytes 48 and 49.
-                array = BitConverter.GetBytes(num2);
-                num3 = 0;
-                while (num3 < array.Length)
+                bytes = BitConverter.GetBytes(value);
+                i = 0;
+                while (i < bytes.Length)
                 {
-                    array5[num++] = array[num3];
-                    num3++;
+                    data[pos++] = bytes[i];
+                    i++;
                 }
 
                 // d is not reset here. If this parse fails, TryParse sets d to 0 anyway, so the
                 // earlier port value is not carried over.
                 decimal.TryParse(this.txt_filetype.Text.ToString().Trim(), out d);
-                num2 = (ushort)d;
+                value = (ushort)d;
                 // The file type fills the last two bytes, 50 and 51.
-                array = BitConverter.GetBytes(num2);
-                num3 = 0;
-                while (num3 < array.Length)
+                bytes = BitConverter.GetBytes(value);
+                i = 0;
+                while (i < bytes.Length)
                 {
-                    array5[num++] = array[num3];
-                    num3++;
+                    data[pos++] = bytes[i];
+                    i++;
                 }
                 // The bulk frame starts at 198 and is 52 bytes long: 32 + 8 + 8 + 2 + 2. This
                 // matches the single-field writes at 198 (32), 230 (8), 238 (8), 246 (2) and 248
                 // (2), so the fields must stay in this order.
-                byte[] array7 = Helper.WriteData(198, 52, 38, array5);
-                 this.SendByte(array7);
+                byte[] frame = Helper.WriteData(198, 52, 38, data);
+                 this.SendByte(frame);
             }
             catch (Exception ex)
             {
