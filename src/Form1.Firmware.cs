@@ -314,7 +314,6 @@ namespace MelneBex
                     {
                         tempbyte[j++] = temp1[i];
                     }
-                    tempdataadd1 = 0;
                     // The sum runs over the whole 204800-byte buffer, not only the file length.
                     // Zero padding past the file adds nothing. The largest possible sum is 204800
                     // × 255 = 52,224,000, which fits in a uint without wrapping.
@@ -322,8 +321,7 @@ namespace MelneBex
                     {
                         tempdataadd1 += u8BinFileBuffer[i];
                     }
-                    tempfilelen = tempdataadd1;
-                    temp1 = System.BitConverter.GetBytes(tempfilelen);
+                    temp1 = System.BitConverter.GetBytes(tempdataadd1);
 
                     for (i = 0; i < temp1.Length; i++)//4
                     {
