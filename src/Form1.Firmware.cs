@@ -295,58 +295,58 @@ namespace MelneBex
                     // file length as 4 bytes, then the byte sum as 4 bytes. That gives 8 + 8 + 4 +
                     // 4 = 24. BitConverter writes both numbers in the byte order of the machine,
                     // which is little-endian on Windows x86/x64.
-                    byte[] tempbyte = new byte[24];
+                    byte[] header = new byte[24];
                     int i = 0;
                     int j = 0;
-                    uint tempdataadd1 = 0;
+                    uint sum = 0;
                     for (i = 0; i < 8; i++)
                     {
-                        tempbyte[j++] = u8BinFileBuffer[0x800 + i];
+                        header[j++] = u8BinFileBuffer[0x800 + i];
                     }
                     for (i = 8; i < 16; i++)
                     {
-                        tempbyte[j++] = 0;
+                        header[j++] = 0;
                     }
 
-                    uint tempfilelen = (uint)i32BinFileLength;
-                    byte[] temp1 = System.BitConverter.GetBytes(tempfilelen);//file size
-                    for (i = 0; i < temp1.Length; i++)//4
+                    uint fileLength = (uint)i32BinFileLength;
+                    byte[] bytes = System.BitConverter.GetBytes(fileLength);//file size
+                    for (i = 0; i < bytes.Length; i++)//4
                     {
-                        tempbyte[j++] = temp1[i];
+                        header[j++] = bytes[i];
                     }
                     // The sum runs over the whole 204800-byte buffer, not only the file length.
                     // Zero padding past the file adds nothing. The largest possible sum is 204800
                     // × 255 = 52,224,000, which fits in a uint without wrapping.
                     for (i = 0; i < u8BinFileBuffer.Length; i++)
                     {
-                        tempdataadd1 += u8BinFileBuffer[i];
+                        sum += u8BinFileBuffer[i];
                     }
-                    temp1 = System.BitConverter.GetBytes(tempdataadd1);
+                    bytes = System.BitConverter.GetBytes(sum);
 
-                    for (i = 0; i < temp1.Length; i++)//4
+                    for (i = 0; i < bytes.Length; i++)//4
                     {
-                        tempbyte[j++] = temp1[i];
+                        header[j++] = bytes[i];
                     }
-                    byte[] a = null;
+                    byte[] frame = null;
                     // The selected firmware tab picks the target. Tabs 0 and 1 send to address 10
                     // with codes 81 and 83, and tab 2 sends to address 43 with code 81.
                     switch (tabFirmware.SelectedIndex)
                     {
                         //bms主板
                         case 0:
-                            a = Helper.WriteData(10, 24, 81, tempbyte);
+                            frame = Helper.WriteData(10, 24, 81, header);
                             break;
                         //bms主板
                         case 1:
-                            a = Helper.WriteData(10, 24, 83, tempbyte);
+                            frame = Helper.WriteData(10, 24, 83, header);
                             break;
                         //bms采集板
                         case 2:
-                            a = Helper.WriteData(43, 24, 81, tempbyte);
+                            frame = Helper.WriteData(43, 24, 81, header);
                             break;
                     }
-                    // For any other tab index, a stays null and SendByte receives null.
-                    SendByte(a);
+                    // For any other tab index, frame stays null and SendByte receives null.
+                    SendByte(frame);
                 }
             }
             catch
