@@ -50,11 +50,11 @@ namespace MelneBex
                 // as a tip.
                 val = (UInt16)(num);
                 //说明:调整对应的参数
-                byte[] ptr = BitConverter.GetBytes(val);
+                byte[] bytes = BitConverter.GetBytes(val);
                 // BitConverter gives the bytes in machine order, low byte first on x86, so 300
                 // goes out as 0x2C 0x01. The delay write uses the same frame shape at 702.
-                byte[] all1 = Helper.WriteData(700, 2, 34, ptr);
-                SendByte(all1);
+                byte[] frame = Helper.WriteData(700, 2, 34, bytes);
+                SendByte(frame);
             }
             catch (Exception ex)
             {
@@ -77,9 +77,9 @@ namespace MelneBex
                 decimal.TryParse(txtShort_Circuit_Delay.Text, out num);
                 val = (UInt16)(num);
                 //说明:调整对应的参数
-                byte[] ptr = BitConverter.GetBytes(val);
-                byte[] all1 = Helper.WriteData(702, 2, 34, ptr);
-                SendByte(all1);
+                byte[] bytes = BitConverter.GetBytes(val);
+                byte[] frame = Helper.WriteData(702, 2, 34, bytes);
+                SendByte(frame);
             }
             catch (Exception ex)
             {
