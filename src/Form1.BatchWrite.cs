@@ -26,7 +26,7 @@ namespace MelneBex
         {
 
            
-            int aaa = 0;
+            int count = 0;
 
             /////////////////////////////////////////////////////////////////////////////////////
             //初始化动态点数据
@@ -1457,18 +1457,18 @@ namespace MelneBex
                 // The count starts at 2, so any value of 2 or less means that no category checkbox
                 // is ticked. The whole form is packed before this check runs, which means all
                 // parse and cast errors are raised even when nothing will be written.
-                aaa = 2;
-                if (cbbAutoAuthlv5.Checked) aaa++;
-                if (cbbDYCS.Checked) aaa++;
-                if (cbbWDCS.Checked) aaa++;
-                if (cbbDLCS.Checked) aaa++;
-                if (cbbJHCS.Checked) aaa++;
-                if (cbbDCBCS.Checked) aaa++;
-                if (cbbXTCS.Checked) aaa++;
-                if (cbbQTCS.Checked) aaa++;
-                if (cbbCJCS.Checked) aaa++;
+                count = 2;
+                if (cbbAutoAuthlv5.Checked) count++;
+                if (cbbDYCS.Checked) count++;
+                if (cbbWDCS.Checked) count++;
+                if (cbbDLCS.Checked) count++;
+                if (cbbJHCS.Checked) count++;
+                if (cbbDCBCS.Checked) count++;
+                if (cbbXTCS.Checked) count++;
+                if (cbbQTCS.Checked) count++;
+                if (cbbCJCS.Checked) count++;
 
-                if (aaa <= 2)
+                if (count <= 2)
                 {
                     FrmTips.ShowTipsError(this, "请选择要设置的参数类别！");
                     return;
