@@ -186,7 +186,6 @@ namespace MelneBex
                 t *= 12800;
                 iSendProgressBarValue = (int)t;
                 sender.SetProgress(iSendProgressBarValue, "正在升级，请等待 " + t.ToString("f0") + "% ...");
-                iSendProgressBarValue = (int)t;
                 // The timer is stopped here on cancel, so no more frames are sent after the user
                 // aborts.
                 if (sender.CancellationPending == true)
