@@ -57,21 +57,20 @@ namespace MelneBex
             u16UpdFirewareRequestCircleTimes = 0;
             fireware_upd_status = Fireware_UpdStatus.WAIT;
             u16DataAdd = 0;
-            string pathlist = "";
-            string FIleType = "";
-            pathlist = txtPath.Text;
+            string path = txtPath.Text;
+            string fileType = "";
             FileStream fs = null;
             try
             {
-                FIleType = System.IO.Path.GetExtension(pathlist);
+                fileType = System.IO.Path.GetExtension(path);
                 // The buffer is allocated anew on every start, so any bytes past the end of the
                 // file are zero. Its 200 × 1024 = 204800 bytes match the largest .bin accepted
                 // below.
                 u8BinFileBuffer = new byte[200 * 1024];//200KB
-                switch (FIleType.ToLower())
+                switch (fileType.ToLower())
                 {
                     case ".bin":
-                        fs = new FileStream(pathlist, FileMode.Open, FileAccess.Read);
+                        fs = new FileStream(path, FileMode.Open, FileAccess.Read);
                         nBytesToRead = fs.Length;
                         // A .bin is accepted only if it is above 20 KB and at most 200 KB. For
                         // example, 20480 bytes gives exactly 20.0 and is rejected, while 204800
@@ -90,7 +89,7 @@ namespace MelneBex
                     case ".hex":
                         // HexFileRead returns the parsed length and presumably fills
                         // u8BinFileBuffer. A result of zero or less is treated as a parse failure.
-                        i32BinFileLength = HexFileRead(pathlist);
+                        i32BinFileLength = HexFileRead(path);
                         if (i32BinFileLength <= 0)
                         {
                             FrmTips.ShowTipsWarning(this, "hex文件解析失败");
