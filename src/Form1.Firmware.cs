@@ -1005,11 +1005,10 @@ namespace MelneBex
         /// </summary>
         private void btn_home_dtuid_write_Click(object sender, EventArgs e)
         {
-            string sPassword = "";
-            sPassword = txt_homeserver_dtuid.Text;
+            string text = txt_homeserver_dtuid.Text;
 
             string RefText1 = txt_homeserver_dtuid.PatternString;
-            if (!Regex.IsMatch(sPassword, RefText1))
+            if (!Regex.IsMatch(text, RefText1))
             {
                 FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
@@ -1038,10 +1037,9 @@ namespace MelneBex
         }
         private void btn_customer_dtuid_write_Click(object sender, EventArgs e)
         {
-            string sPassword = "";
-            sPassword = txt_customer_server_dtuid.Text;
+            string text = txt_customer_server_dtuid.Text;
             string RefText1 = txt_customer_server_dtuid.PatternString;
-            if (!Regex.IsMatch(sPassword, RefText1))
+            if (!Regex.IsMatch(text, RefText1))
             {
                 FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
@@ -1066,10 +1064,9 @@ namespace MelneBex
         }
         private void btn_gprsinfo_hserver_write_Click(object sender, EventArgs e)
         {
-            string sPassword = "";
-            sPassword = txt_gprsinfo_hserver.Text;
+            string text = txt_gprsinfo_hserver.Text;
             string RefText1 = txt_gprsinfo_hserver.PatternString;
-            if (!Regex.IsMatch(sPassword, RefText1))
+            if (!Regex.IsMatch(text, RefText1))
             {
                 FrmTips.ShowTipsError(this, MultiLanguage.GetTextMsg("set_input_err").ToString() == "" ? "设置值输入不符合要求" : MultiLanguage.GetTextMsg("set_input_err").ToString());
             }
