@@ -49,7 +49,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 // If parsing fails, TryParse leaves dec at 0. Text that passes the pattern but
                 // does not parse would therefore be written as 0.
                 Decimal.TryParse(txt_Current_Range.Text, out dec);
@@ -107,7 +106,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_Auto_Stand_Time.Text, out dec);
                 // Multiplying by 1 leaves the value unscaled, so "30" is written as 30. The cast
                 // still drops any fraction and throws outside 0 to 65535.
@@ -155,7 +153,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_Bluetooth_ADD_Set.Text, out dec);
                 // The value is written without scaling, so "5" goes out as 5.
                 writeData = (UInt16)(dec);
@@ -201,7 +198,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_Stand_Current.Text, out dec);
                 // The scale is 10, the same as the current coefficient: "2.5" is written as 25.
                 writeData = (UInt16)(dec * 10);
@@ -247,7 +243,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_Temperature_Shield.Text, out dec);
                 // The value is sent without scaling.
                 writeData = (UInt16)(dec);
@@ -293,7 +288,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_Precharge_Current.Text, out dec);
                 // The scale is 1, so the value is unchanged apart from dropping any fraction.
                 writeData = (UInt16)(dec * 1);
@@ -339,7 +333,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_System_Ref.Text, out dec);
                 // The scale is 1000 here, so "3.3" is written as 3300. The largest value that fits
                 // in a UInt16 is 65535, so any input above 65.535 throws on the cast.
@@ -386,7 +379,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_Pack_Voltage_Parameter.Text, out dec);
                 // The scale is 1, so the value is unchanged.
                 writeData = (UInt16)(dec * 1);
@@ -432,7 +424,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_All_Timer_ms_Init.Text, out dec);
 
                 // The value is sent as entered. Only whole numbers from 0 to 65535 fit.
@@ -480,7 +471,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_ProhibitedDisTime.Text, out dec);
 
                 // The value is unscaled. A fraction is dropped, so "10.9" is written as 10.
@@ -528,7 +518,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_ProhibitedChTime.Text, out dec);
 
                 writeData = (UInt16)(dec);
@@ -574,7 +563,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_AllowDisTime.Text, out dec);
 
                 writeData = (UInt16)(dec);
@@ -620,7 +608,6 @@ namespace MelneBex
             {
                 UInt16 writeData = 0;
                 decimal dec;
-                dec = 0;
                 Decimal.TryParse(txt_AllowChTime.Text, out dec);
 
                 // The value is unscaled, the same as the other time settings.
