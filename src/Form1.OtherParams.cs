@@ -193,8 +193,7 @@ namespace MelneBex
                     bytebuff = BitConverter.GetBytes(buff[i]);
                     for (int k = 0; k < bytebuff.Length; k++)
                     {
-                        needbytes[j] = bytebuff[k];
-                        j++;
+                        needbytes[j++] = bytebuff[k];
                     }
                 }
                 //保存authpwd
@@ -239,14 +238,12 @@ namespace MelneBex
                     bytebuff = BitConverter.GetBytes(buff[38]);
                     for (int k = 0; k < bytebuff.Length; k++)
                     {
-                        needbytes[j] = bytebuff[k];
-                        j++;
+                        needbytes[j++] = bytebuff[k];
                     }
                     bytebuff = BitConverter.GetBytes(buff[39]);
                     for (int k = 0; k < bytebuff.Length; k++)
                     {
-                        needbytes[j] = bytebuff[k];
-                        j++;
+                        needbytes[j++] = bytebuff[k];
                     }
 
                 }
@@ -724,8 +721,7 @@ namespace MelneBex
                     bytebuff = BitConverter.GetBytes(buff[i]);
                     for (int k = 0; k < bytebuff.Length; k++)
                     {
-                        needbytes[j] = bytebuff[k];
-                        j++;
+                        needbytes[j++] = bytebuff[k];
                     }
                 }
                 byte[] Datatarget;
