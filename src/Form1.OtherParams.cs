@@ -388,14 +388,11 @@ namespace MelneBex
             }
             try
             {
-                ushort temp = 0;
                 ushort sd;
-                sd = 0;
                 // ushort.TryParse rejects fractions, signs beyond range and values over 65535, and
                 // leaves sd at 0. Such text is sent as 0 if it got past the pattern check.
                 ushort.TryParse(txt_Attach_Parm1.Text, out sd);
-                temp = sd;
-                Byte[] sendbuff = BitConverter.GetBytes(temp);
+                Byte[] sendbuff = BitConverter.GetBytes(sd);
                 byte[] Datatarget;
                 Datatarget = Helper.WriteData(384, 2, 34, sendbuff);
                 SendByte(Datatarget);
@@ -422,12 +419,9 @@ namespace MelneBex
             }
             try
             {
-                ushort temp = 0;
                 ushort sd;
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm2.Text, out sd);
-                temp = sd;
-                Byte[] sendbuff = BitConverter.GetBytes(temp);
+                Byte[] sendbuff = BitConverter.GetBytes(sd);
                 byte[] Datatarget;
                 Datatarget = Helper.WriteData(386, 2, 34, sendbuff);
                 SendByte(Datatarget);
@@ -454,12 +448,9 @@ namespace MelneBex
             }
             try
             {
-                ushort temp = 0;
                 ushort sd;
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm3.Text, out sd);
-                temp = sd;
-                Byte[] sendbuff = BitConverter.GetBytes(temp);
+                Byte[] sendbuff = BitConverter.GetBytes(sd);
                 byte[] Datatarget;
                 Datatarget = Helper.WriteData(388, 2, 34, sendbuff);
                 SendByte(Datatarget);
@@ -486,12 +477,9 @@ namespace MelneBex
             }
             try
             {
-                ushort temp = 0;
                 ushort sd;
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm4.Text, out sd);
-                temp = sd;
-                Byte[] sendbuff = BitConverter.GetBytes(temp);
+                Byte[] sendbuff = BitConverter.GetBytes(sd);
                 byte[] Datatarget;
                 Datatarget = Helper.WriteData(390, 2, 34, sendbuff);
                 SendByte(Datatarget);
@@ -518,12 +506,9 @@ namespace MelneBex
             }
             try
             {
-                ushort temp = 0;
                 ushort sd;
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm5.Text, out sd);
-                temp = sd;
-                Byte[] sendbuff = BitConverter.GetBytes(temp);
+                Byte[] sendbuff = BitConverter.GetBytes(sd);
                 byte[] Datatarget;
                 Datatarget = Helper.WriteData(392, 2, 34, sendbuff);
                 SendByte(Datatarget);
@@ -550,12 +535,9 @@ namespace MelneBex
             }
             try
             {
-                ushort temp = 0;
                 ushort sd;
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm6.Text, out sd);
-                temp = sd;
-                Byte[] sendbuff = BitConverter.GetBytes(temp);
+                Byte[] sendbuff = BitConverter.GetBytes(sd);
                 byte[] Datatarget;
                 Datatarget = Helper.WriteData(394, 2, 34, sendbuff);
                 SendByte(Datatarget);
@@ -661,55 +643,36 @@ namespace MelneBex
                 // The index order must match the address order from 378: wheel length, pulse
                 // count, sub-machine count, then attach parameters 1 to 6.
                 ushort[] buff = new ushort[9];
-                ushort temp = 0;
                 ushort sd;
-                sd = 0;
                 // Here wheel length, pulse count and sub-machine count are parsed as ushort. A
                 // decimal entry that the single-field writes would truncate is sent as 0 by this
                 // path.
                 ushort.TryParse(txt_TyreLenth.Text, out sd);
-                temp = sd;
-                buff[0] = temp;
+                buff[0] = sd;
 
-                sd = 0;
                 ushort.TryParse(txt_Impulse_WeekTimes.Text, out sd);
-                temp = sd;
-                buff[1] = temp;
+                buff[1] = sd;
 
-                sd = 0;
                 ushort.TryParse(txt_SubMachine_Cnt.Text, out sd);
-                temp = sd;
-                buff[2] = temp;
+                buff[2] = sd;
 
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm1.Text, out sd);
-                temp = sd;
-                buff[3] = temp;
+                buff[3] = sd;
 
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm2.Text, out sd);
-                temp = sd;
-                buff[4] = temp;
+                buff[4] = sd;
 
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm3.Text, out sd);
-                temp = sd;
-                buff[5] = temp;
+                buff[5] = sd;
 
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm4.Text, out sd);
-                temp = sd;
-                buff[6] = temp;
+                buff[6] = sd;
 
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm5.Text, out sd);
-                temp = sd;
-                buff[7] = temp;
+                buff[7] = sd;
 
-                sd = 0;
                 ushort.TryParse(txt_Attach_Parm6.Text, out sd);
-                temp = sd;
-                buff[8] = temp;
+                buff[8] = sd;
 
                 // 9 words × 2 bytes = 18, equal to the length given to WriteData. Adding a field
                 // needs both sizes and the read length raised together.
