@@ -21,14 +21,12 @@ namespace MelneBex
             try
             {
 
-                ushort s = 0;
                 // ushort.TryParse rejects decimals, signs and values over 65535 by returning
                 // false. The result is then 0, and 0 is written without any error shown.
                 ushort.TryParse(txt_SPBaudRate4.Text, out var result);
-                s = result;
                 // BitConverter follows the machine byte order, which is little-endian on Windows
                 // x86/x64. 9600 becomes {0x80, 0x25}, low byte first.
-                byte[] buffer = BitConverter.GetBytes(s);
+                byte[] buffer = BitConverter.GetBytes(result);
                 // Writes send the value as 2 bytes at the register address with code 0x22. The
                 // byte count passed here has to equal buffer.Length, which GetBytes on a ushort
                 // fixes at 2.
@@ -94,12 +92,10 @@ namespace MelneBex
             try
             {
 
-                ushort s = 0;
                 // Same as the port rate write: text that isn't a plain integer from 0 to 65535 is
                 // sent as 0.
                 ushort.TryParse(txt_Can485_CommSel.Text, out var result);
-                s = result;
-                byte[] buffer = BitConverter.GetBytes(s);
+                byte[] buffer = BitConverter.GetBytes(result);
                 byte[] data = Helper.WriteData(590, 2, 0x22, buffer);
                 SendByte(data);
             }
