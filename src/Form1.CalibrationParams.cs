@@ -570,8 +570,8 @@ namespace MelneBex
             Thread.Sleep(300);
             // This second read uses 4 as its last argument where every other read uses 2, so it is
             // built differently from the block above.
-            byte[] s = Helper.ReadData(4096, 12, 4);
-            SendByte(s);
+            byte[] sysIdRequest = Helper.ReadData(4096, 12, 4);
+            SendByte(sysIdRequest);
 
         }
     }
