@@ -688,7 +688,7 @@ namespace MelneBex
             ushort[] u16ReadData225 = new ushort[256];
 
 
-            byte u8DataSumCheck = 0;  /*待检查数据的和校验*/
+            byte i = 0;  /*块内的字节序号*/
             byte u8DataCalCheck = 0;    /*计算得到的数据和校验*/
 
             ushort u16StartAdd = 0;     /*数据起始地址*/
@@ -747,11 +747,11 @@ namespace MelneBex
 
                     // The counter is a byte. That is enough for 128 iterations, since the loop
                     // exits at 128 before any wraparound.
-                    for (u8DataSumCheck = 0; u8DataSumCheck < 128; u8DataSumCheck++)
+                    for (i = 0; i < 128; i++)
                     {
                         // The source offset is (tempt - 1) * 128, so tempt must be at least 1
                         // here. Block 0 would give a negative index and throw.
-                        upd_send_buffer[u8DataSumCheck] = u8BinFileBuffer[u8DataSumCheck + (tempt - 1) * 128];
+                        upd_send_buffer[i] = u8BinFileBuffer[i + (tempt - 1) * 128];
                     }
 
                     upd_write = Helper.WriteData(u16StartAdd, 128, bFunCode, upd_send_buffer);
@@ -777,9 +777,9 @@ namespace MelneBex
                     else
                     {
                         upd_send_buffer = new byte[u8SendDataN];
-                        for (u8DataSumCheck = 0; u8DataSumCheck < u8SendDataN; u8DataSumCheck++)
+                        for (i = 0; i < u8SendDataN; i++)
                         {
-                            upd_send_buffer[u8DataSumCheck] = u8BinFileBuffer[u8DataSumCheck + (tempt - 1) * 128];
+                            upd_send_buffer[i] = u8BinFileBuffer[i + (tempt - 1) * 128];
 
                         }
 
