@@ -288,7 +288,6 @@ namespace MelneBex
                 }
 
                 ///uart0
-                u16temp_pra = (ushort)(0x00);
                 decimal.TryParse(txtUtu_Usart.Text.ToString().Trim(), out td);
                 u16temp_pra = (ushort)td;
                 arrayBytes = BitConverter.GetBytes(u16temp_pra);
@@ -685,11 +684,8 @@ namespace MelneBex
         /// </summary>
         private void UpdateFirmware(byte[] dataBuf, byte bFunCode)
         {
-            ushort[] u16ReadData225 = new ushort[256];
-
 
             byte i = 0;  /*块内的字节序号*/
-            byte u8DataCalCheck = 0;    /*计算得到的数据和校验*/
 
             ushort u16StartAdd = 0;     /*数据起始地址*/
             ushort u16ResponseCmd = 0;//得到的响应命令码                                                                      
@@ -728,7 +724,6 @@ namespace MelneBex
                 byte ID = dataBuf[2];
                 byte len = dataBuf[5];
                 byte u8SendDataN = 0;      /*需要发送的字节数长度*/
-                u16StartAdd = 0;
                 // The address is little-endian in frame bytes 3-4, low byte first. Bytes 0x05,
                 // 0x00 give block 5. The same value is echoed back as the write address.
                 u16StartAdd = dataBuf[4];
