@@ -758,7 +758,7 @@ namespace MelneBex
                     // This is the remainder for the final partial block. For a 1000-byte file,
                     // block 8 gives 1000+128-8*128 = 104 bytes. For a 1024-byte file, block 9
                     // gives 0, which takes the empty-write branch.
-                    u8SendDataN = (byte)((Convert.ToInt64(nBytesToRead) + 128) - (Convert.ToInt64(tempt) * 128));
+                    u8SendDataN = (byte)((nBytesToRead + 128) - (Convert.ToInt64(tempt) * 128));
 
                     // Because u8SendDataN is a byte, this is true only when the remainder is
                     // exactly 0. A zero-length write with a null payload is then sent for the
