@@ -94,10 +94,10 @@ namespace MelneBex
             Task tCont = Task.Factory.ContinueWhenAll(new Task[] { t, t1 },
                  (tArray) =>
                  {
-                     int u = 0;
-                     // A non-numeric or empty CurrentAuthLevel leaves u at 0, so a login is sent.
-                     Int32.TryParse(this.CurrentAuthLevel, out u);
-                     if (u < 1)
+                     int level;
+                     // A non-numeric or empty CurrentAuthLevel leaves level at 0, so a login is sent.
+                     Int32.TryParse(this.CurrentAuthLevel, out level);
+                     if (level < 1)
                      {
                          #region 授权
                          string strPwd = this.txt_lv1Auth.Text;
@@ -843,13 +843,13 @@ namespace MelneBex
         {
             // Shows a progress percentage. When nBytesToRead is 0 the float division gives
             // infinity or NaN, not an exception.
-            string l___Text = this.nBytesToRead.ToString("f0");
+            string text;
             float val = 0;
             val = this.u16DataAdd;
             val /= this.nBytesToRead;
             val *= 12800;
-            l___Text = val.ToString("f0") + "%";
-            this.lbProcess.Text = l___Text;
+            text = val.ToString("f0") + "%";
+            this.lbProcess.Text = text;
         }
         #endregion
 
