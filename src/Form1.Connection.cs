@@ -658,7 +658,6 @@ namespace MelneBex
             {                
                 UInt16 us = 0;
                 decimal dc;
-                dc = 0;
                 // A failed parse leaves dc at 0. The cast to UInt16 drops the fraction, so 3.9 is
                 // sent as 3. A value outside 0 to 65535 gives an unspecified result, because the
                 // cast is unchecked.
@@ -696,12 +695,10 @@ namespace MelneBex
             try
             {             
               
-                UInt16 us = 0;
                 UInt16 u16 = 0;
                 // A failed parse, including a value above 65535 or a decimal point, sends 0.
                 UInt16.TryParse(this.txt_funset2.Text, out u16);
-                us = (UInt16)u16;
-                byte[] bdata = System.BitConverter.GetBytes(us);
+                byte[] bdata = System.BitConverter.GetBytes(u16);
                 byte[] txbuf = Helper.WriteData(604, 2, 0x22, bdata);
                 SendByte(txbuf);
             }
@@ -748,7 +745,6 @@ namespace MelneBex
                 int nVal = 0;
                 foreach(string str in strArr)
                 {
-                    nVal = 0;
                     // A field that does not parse becomes 0, and a negative number passes the
                     // check but its cast wraps, so -1 is sent as 255.
                     Int32.TryParse(str, out nVal);
