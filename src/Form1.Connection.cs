@@ -139,7 +139,7 @@ namespace MelneBex
             if (dataBuf[2] == 0x14)
             {
                 byte[] dataBuf1 = new byte[0x10]; ;
-                length = (byte)(dataBuf[2]);//读到的字节数据
+                length = dataBuf[2];//读到的字节数据
                 item_add = dataBuf[4];
                 // The address is little-endian: low byte at [3], high byte at [4]. For example,
                 // [3]=0x00 and [4]=0x10 give 4096.
@@ -885,8 +885,8 @@ namespace MelneBex
             this.syslog_timer.Stop();
             dgv_syslog.Rows.Clear();
             txtLogCount.Text = "0";
-            gb_SystemLog.Text = "第" + Convert.ToInt32(StaticData.UNIT_CurrPageIndex).ToString() + "页";
-            txtLogPageIndex.Text = Convert.ToInt32(StaticData.UNIT_CurrPageIndex).ToString();
+            gb_SystemLog.Text = "第" + StaticData.UNIT_CurrPageIndex.ToString() + "页";
+            txtLogPageIndex.Text = StaticData.UNIT_CurrPageIndex.ToString();
             txtPageNum.Text = StaticData.UNIT_Page_Num.ToString();
             iCurrNo = 0;
             iTotalNum = StaticData.UNIT_Page_Num;
@@ -911,8 +911,8 @@ namespace MelneBex
             {
                 StaticData.UNIT_CurrPageIndex = 1;
             }
-            gb_SystemLog.Text = "第" + Convert.ToInt32(StaticData.UNIT_CurrPageIndex).ToString() + "页";
-            txtLogPageIndex.Text = Convert.ToInt32(StaticData.UNIT_CurrPageIndex).ToString();
+            gb_SystemLog.Text = "第" + StaticData.UNIT_CurrPageIndex.ToString() + "页";
+            txtLogPageIndex.Text = StaticData.UNIT_CurrPageIndex.ToString();
             txtPageNum.Text = StaticData.UNIT_Page_Num.ToString();
             dgv_syslog.Rows.Clear();
             txtLogCount.Text = "0";
