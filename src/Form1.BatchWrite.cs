@@ -57,7 +57,7 @@ namespace MelneBex
             int m = 0;
             int indexs = 0;
             ushort uss = 0;
-            ushort[] datas = new ushort[26];
+            ushort[] dycsWords = new ushort[26];
             decimal otstr = 0;
 
             try
@@ -115,80 +115,80 @@ namespace MelneBex
                 // scaled by 1000, so 3.65 becomes 3650. Fractions beyond the scale are truncated,
                 // not rounded.
                 uss = (ushort)(otstr * 1000);
-                datas[0] = uss;
+                dycsWords[0] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTGYHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[1] = uss;
+                dycsWords[1] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchEJGYBH.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[2] = uss;
+                dycsWords[2] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchEJGYHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[3] = uss;
+                dycsWords[3] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchZYGYBH.Text.ToString().Trim(), out otstr);
                 // These fields use a scale of 10 rather than 1000, so 58.4 becomes 584.
                 uss = (ushort)(otstr * 10);
-                datas[4] = uss;
+                dycsWords[4] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchZYGYHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 10);
-                datas[5] = uss;
+                dycsWords[5] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTQYBH.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[6] = uss;
+                dycsWords[6] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTQYHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[7] = uss;
+                dycsWords[7] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchEJQYBH.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[8] = uss;
+                dycsWords[8] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchEJQYHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[9] = uss;
+                dycsWords[9] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchZYQYBH.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 10);
-                datas[10] = uss;
+                dycsWords[10] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchZYQYHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 10);
-                datas[11] = uss;
+                dycsWords[11] = uss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTYCBH.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[12] = uss;
+                dycsWords[12] = uss;
                 otstr = 0;
 
 
@@ -196,73 +196,73 @@ namespace MelneBex
                 uss = (ushort)(otstr * 1000);
                 // otstr is not reset after this field or the next two. That has no effect, because
                 // TryParse always overwrites its out argument, setting it to 0 when parsing fails.
-                datas[13] = uss;
+                dycsWords[13] = uss;
 
 
                 // Slots 14 and 15 are always sent as zero, which keeps the later fields at their
                 // fixed word positions.
-                datas[14] = 0;
-                datas[15] = 0;
+                dycsWords[14] = 0;
+                dycsWords[15] = 0;
 
 
                 Decimal.TryParse(txtBatchDTGYGJ.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[16] = uss;
+                dycsWords[16] = uss;
 
 
                 Decimal.TryParse(txtBatchDTGYGJHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[17] = uss;
+                dycsWords[17] = uss;
 
 
                 Decimal.TryParse(txtBatchZYGYGJ.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 10);
-                datas[18] = uss;
+                dycsWords[18] = uss;
                 otstr = 0;
 
 
 
                 Decimal.TryParse(txtBatchZYGYGJHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 10);
-                datas[19] = uss;
+                dycsWords[19] = uss;
                 otstr = 0;
 
 
 
                 Decimal.TryParse(txtBatchDTYQGJ.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[20] = uss;
+                dycsWords[20] = uss;
                 otstr = 0;
 
 
 
                 Decimal.TryParse(txtBatchDTQYGJHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[21] = uss;
+                dycsWords[21] = uss;
                 otstr = 0;
 
 
 
                 Decimal.TryParse(txtBatchZYQYGJ.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 10);
-                datas[22] = uss;
+                dycsWords[22] = uss;
                 otstr = 0;
 
 
 
                 Decimal.TryParse(txtBatchZYQYGJHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 10);
-                datas[23] = uss;
+                dycsWords[23] = uss;
                 otstr = 0;
 
                 Decimal.TryParse(txtBatchDTYCGJ.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[24] = uss;
+                dycsWords[24] = uss;
                 otstr = 0;
 
                 Decimal.TryParse(txtBatchDTYCGJHF.Text.ToString().Trim(), out otstr);
                 uss = (ushort)(otstr * 1000);
-                datas[25] = uss;
+                dycsWords[25] = uss;
                 otstr = 0;
 
 
@@ -270,12 +270,12 @@ namespace MelneBex
                 // Each ushort is laid out with BitConverter, which uses the machine's byte order:
                 // little-endian on the x86 and x64 Windows hosts this form runs on. This gives 26
                 // words, or 52 bytes, which matches the size allocated earlier.
-                bytewriteDycs = new byte[2 * datas.Length];
+                bytewriteDycs = new byte[2 * dycsWords.Length];
                 indexs = 0;
                 m = 0;
-                for (m = 0; m < datas.Length; m++)
+                for (m = 0; m < dycsWords.Length; m++)
                 {
-                    byte[] byteBuf = BitConverter.GetBytes(datas[m]);
+                    byte[] byteBuf = BitConverter.GetBytes(dycsWords[m]);
 
                     k = 0;
                     for (k = 0; k < byteBuf.Length; k++)
@@ -290,139 +290,139 @@ namespace MelneBex
 
 
                 short ss = 0;
-                short[] datass = new short[22];
+                short[] wdcsWords = new short[22];
                 Decimal.TryParse(txtBatchGWCDBH.Text.ToString().Trim(), out otstr);
                 // Temperatures are sent as signed 16-bit values with no scaling, so negative
                 // thresholds such as -20 pass through as they are. Any fraction is truncated
                 // toward zero.
                 ss = (short)(otstr);
-                datass[0] = ss;
+                wdcsWords[0] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchGWCDHF.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[1] = ss;
+                wdcsWords[1] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchGWFDBH.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[2] = ss;
+                wdcsWords[2] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchGWFDHF.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[3] = ss;
+                wdcsWords[3] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchGLGWBH.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[4] = ss;
+                wdcsWords[4] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchGLGWHF.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[5] = ss;
+                wdcsWords[5] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchGLCDBH.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[6] = ss;
+                wdcsWords[6] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchGLCDHF.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[7] = ss;
+                wdcsWords[7] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDWFDBH.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[8] = ss;
+                wdcsWords[8] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDWFDHF.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[9] = ss;
+                wdcsWords[9] = ss;
                 otstr = 0;
                 // Slots 10 and 11 are held at zero so that the alarm block starts at word 12.
-                datass[10] = 0;
-                datass[11] = 0;
+                wdcsWords[10] = 0;
+                wdcsWords[11] = 0;
 
 
                 Decimal.TryParse(txtBatchCDGWGJ.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[12] = ss;
+                wdcsWords[12] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchCDGWGJHF.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[13] = ss;
+                wdcsWords[13] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchFDGWGJ.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[14] = ss;
+                wdcsWords[14] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchFDGWGJHF.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[15] = ss;
+                wdcsWords[15] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchMosGWGJ.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[16] = ss;
+                wdcsWords[16] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchMosGWGJHF.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[17] = ss;
+                wdcsWords[17] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchCDDWGJ.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[18] = ss;
+                wdcsWords[18] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchCDDWGJHF.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[19] = ss;
+                wdcsWords[19] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchFDDWGJ.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[20] = ss;
+                wdcsWords[20] = ss;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchFDDWGJHF.Text.ToString().Trim(), out otstr);
                 ss = (short)(otstr);
-                datass[21] = ss;
+                wdcsWords[21] = ss;
                 otstr = 0;
 
                 // 22 signed words give the 44 bytes that the temperature frame expects.
-                bytewriteWdcs = new byte[2 * datass.Length];
+                bytewriteWdcs = new byte[2 * wdcsWords.Length];
                 indexs = 0;
                 m = 0;
-                for (m = 0; m < datass.Length; m++)
+                for (m = 0; m < wdcsWords.Length; m++)
                 {
-                    byte[] byteBuf = BitConverter.GetBytes(datass[m]);
+                    byte[] byteBuf = BitConverter.GetBytes(wdcsWords[m]);
 
                     k = 0;
                     for (k = 0; k < byteBuf.Length; k++)
@@ -442,11 +442,11 @@ namespace MelneBex
 
 
                 ushort use = 0;
-                ushort[] datasss = new ushort[16];
+                ushort[] dlcsWords = new ushort[16];
                 use = 0;
                 Decimal.TryParse(txtBatchCDGLBH.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datasss[0] = use;
+                dlcsWords[0] = use;
                 otstr = 0;
 
 
@@ -454,89 +454,89 @@ namespace MelneBex
                 // Delay fields use a scale of 1, so they are sent in the same units as typed, with
                 // any fraction dropped.
                 use = (ushort)(otstr * 1);
-                datasss[1] = use;
+                dlcsWords[1] = use;
                 otstr = 0;
 
                 Decimal.TryParse(txtBatchFDGLBH.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datasss[2] = use;
+                dlcsWords[2] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchFDGLYS.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1);
-                datasss[3] = use;
+                dlcsWords[3] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchEJFDBLBH.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datasss[4] = use;
+                dlcsWords[4] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchEJFDGLYS.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1);
-                datasss[5] = use;
+                dlcsWords[5] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDLBHDL.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1);
-                datasss[6] = use;
+                dlcsWords[6] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDLBHYS.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1);
-                datasss[7] = use;
+                dlcsWords[7] = use;
                 otstr = 0;
                 // Slots 8 and 9 are fixed at zero so that the alarm thresholds begin at word 10.
                 // Together with the other fields this gives 16 words, or 32 bytes.
-                datasss[8] = 0;
-                datasss[9] = 0;
+                dlcsWords[8] = 0;
+                dlcsWords[9] = 0;
 
 
                 Decimal.TryParse(txtBatchCDGLGJ.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datasss[10] = use;
+                dlcsWords[10] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchCDGLGJHF.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datasss[11] = use;
+                dlcsWords[11] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchFDGLGJ.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datasss[12] = use;
+                dlcsWords[12] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchFDGLGJHF.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datasss[13] = use;
+                dlcsWords[13] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchSocYJGJ.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1);
-                datasss[14] = use;
+                dlcsWords[14] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchSocEJGJ.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1);
-                datasss[15] = use;
+                dlcsWords[15] = use;
 
-                bytewriteDlcs = new byte[2 * datasss.Length];
+                bytewriteDlcs = new byte[2 * dlcsWords.Length];
                 indexs = 0;
                 m = 0;
-                for (m = 0; m < datasss.Length; m++)
+                for (m = 0; m < dlcsWords.Length; m++)
                 {
-                    byte[] byteBuf = BitConverter.GetBytes(datasss[m]);
+                    byte[] byteBuf = BitConverter.GetBytes(dlcsWords[m]);
 
                     k = 0;
                     for (k = 0; k < byteBuf.Length; k++)
@@ -549,50 +549,50 @@ namespace MelneBex
 
 
                 //均衡参数
-                ushort[] datassss = new ushort[6];
+                ushort[] jhcsWords = new ushort[6];
                 use = 0;
                 Decimal.TryParse(txtBatchJHJXDY.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassss[0] = use;
+                jhcsWords[0] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchJHQKDY.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassss[1] = use;
+                jhcsWords[1] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchJHQDYC.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassss[2] = use;
+                jhcsWords[2] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchJHJSYC.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassss[3] = use;
+                jhcsWords[3] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchJHDL.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1);
-                datassss[4] = use;
+                jhcsWords[4] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchJHCDDL.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassss[5] = use;
+                jhcsWords[5] = use;
                 otstr = 0;
 
                 // 6 words give the 12-byte balancing block.
-                bytewriteJhcs = new byte[2 * datassss.Length];
+                bytewriteJhcs = new byte[2 * jhcsWords.Length];
                 indexs = 0;
                 m = 0;
-                for (m = 0; m < datassss.Length; m++)
+                for (m = 0; m < jhcsWords.Length; m++)
                 {
-                    byte[] byteBuf = BitConverter.GetBytes(datassss[m]);
+                    byte[] byteBuf = BitConverter.GetBytes(jhcsWords[m]);
 
                     k = 0;
                     for (k = 0; k < byteBuf.Length; k++)
@@ -607,40 +607,40 @@ namespace MelneBex
 
                 // The pack buffer is 142 bytes. The first 55 words fill bytes 0 to 109, and the
                 // 32-byte pack ID is copied in at offset 110, ending exactly at 142. Words 55 to
-                // 70 of datassssss are never packed into it.
+                // 70 of dcbcsWords are never packed into it.
                 bytewriteDcbcs = new byte[2 * 71];
 
                 //电池包数据
-                ushort[] datassssss = new ushort[71];
+                ushort[] dcbcsWords = new ushort[71];
 
                 use = 0;
                 Decimal.TryParse(txtBatchDCLX.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr);
-                datassssss[0] = use;
+                dcbcsWords[0] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDCSJCS.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1);
-                datassssss[1] = use;
+                dcbcsWords[1] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchQYNZBC.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[2] = use;
+                dcbcsWords[2] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchZDGJDY.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[3] = use;
+                dcbcsWords[3] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchCDQQDL.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[4] = use;
+                dcbcsWords[4] = use;
                 otstr = 0;
 
                 // Capacity values are scaled by 1,000,000 and split into two 16-bit words, low
@@ -650,24 +650,24 @@ namespace MelneBex
                 ulong uls = 0;
                 Decimal.TryParse(txtBatchDCWLRL.Text.ToString().Trim(), out otstr);
                 uls = (ulong)(otstr * 1000000);
-                datassssss[5] = (ushort)uls;
-                datassssss[6] = (ushort)(uls >> 16);
+                dcbcsWords[5] = (ushort)uls;
+                dcbcsWords[6] = (ushort)(uls >> 16);
                 otstr = 0;
 
                 uls = 0;
                 Decimal.TryParse(txtBatchSYRL.Text.ToString().Trim(), out otstr);
                 uls = (ulong)(otstr * 1000000);
-                datassssss[7] = (ushort)uls;
+                dcbcsWords[7] = (ushort)uls;
                 use = (ushort)(uls >> 16);
-                datassssss[8] = use;
+                dcbcsWords[8] = use;
                 otstr = 0;
 
 
                 uls = 0;
                 Decimal.TryParse(txtBatchZGXHRL.Text.ToString().Trim(), out otstr);
                 uls = (ulong)(otstr * 1000000);
-                datassssss[9] = (ushort)uls;
-                datassssss[10] = (ushort)(uls >> 16);
+                dcbcsWords[9] = (ushort)uls;
+                dcbcsWords[10] = (ushort)(uls >> 16);
                 otstr = 0;
 
 
@@ -675,264 +675,264 @@ namespace MelneBex
 
                 Decimal.TryParse(txtBatchDTDY100.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[11] = use;
+                dcbcsWords[11] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTDY90.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[12] = use;
+                dcbcsWords[12] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTDY80.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[13] = use;
+                dcbcsWords[13] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTDY70.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[14] = use;
+                dcbcsWords[14] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTDY60.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[15] = use;
+                dcbcsWords[15] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTDY50.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[16] = use;
+                dcbcsWords[16] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTDY40.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[17] = use;
+                dcbcsWords[17] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTDY30.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[18] = use;
+                dcbcsWords[18] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTDY20.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[19] = use;
+                dcbcsWords[19] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTDY10.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[20] = use;
+                dcbcsWords[20] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchDTDY0.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 1000);
-                datassssss[21] = use;
+                dcbcsWords[21] = use;
                 otstr = 0;
 
                 Decimal.TryParse(txtBatchSocJZFS.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr);
-                datassssss[22] = use;
+                dcbcsWords[22] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ1.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[23] = use;
+                dcbcsWords[23] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ2.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[24] = use;
+                dcbcsWords[24] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ3.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[25] = use;
+                dcbcsWords[25] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ4.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[26] = use;
+                dcbcsWords[26] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ5.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[27] = use;
+                dcbcsWords[27] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ6.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[28] = use;
+                dcbcsWords[28] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ7.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[29] = use;
+                dcbcsWords[29] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ8.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[30] = use;
+                dcbcsWords[30] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ9.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[31] = use;
+                dcbcsWords[31] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ10.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[32] = use;
+                dcbcsWords[32] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ11.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[33] = use;
+                dcbcsWords[33] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ12.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[34] = use;
+                dcbcsWords[34] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ13.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[35] = use;
+                dcbcsWords[35] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ14.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[36] = use;
+                dcbcsWords[36] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ15.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[37] = use;
+                dcbcsWords[37] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ16.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[38] = use;
+                dcbcsWords[38] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ17.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[39] = use;
+                dcbcsWords[39] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ18.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[40] = use;
+                dcbcsWords[40] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ19.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[41] = use;
+                dcbcsWords[41] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ20.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[42] = use;
+                dcbcsWords[42] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ21.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[43] = use;
+                dcbcsWords[43] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ22.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[44] = use;
+                dcbcsWords[44] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ23.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[45] = use;
+                dcbcsWords[45] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ24.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[46] = use;
+                dcbcsWords[46] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ25.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[47] = use;
+                dcbcsWords[47] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ26.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[48] = use;
+                dcbcsWords[48] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ27.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[49] = use;
+                dcbcsWords[49] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ28.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[50] = use;
+                dcbcsWords[50] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ29.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[51] = use;
+                dcbcsWords[51] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ30.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[52] = use;
+                dcbcsWords[52] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ31.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[53] = use;
+                dcbcsWords[53] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchLJNZ32.Text.ToString().Trim(), out otstr);
                 use = (ushort)(otstr * 10);
-                datassssss[54] = use;
+                dcbcsWords[54] = use;
                 otstr = 0;
 
 
@@ -942,11 +942,11 @@ namespace MelneBex
                 indexs = 0;
                 m = 0;
                 // Only the first 55 words are packed here because byte 110 onward is reserved for
-                // the pack ID. Looping to datassssss.Length would overlap and then overrun the ID
+                // the pack ID. Looping to dcbcsWords.Length would overlap and then overrun the ID
                 // region.
                 for (m = 0; m < 55; m++)
                 {
-                    byte[] byteBuf = BitConverter.GetBytes(datassssss[m]);
+                    byte[] byteBuf = BitConverter.GetBytes(dcbcsWords[m]);
 
                     k = 0;
                     for (k = 0; k < byteBuf.Length; k++)
@@ -964,12 +964,12 @@ namespace MelneBex
 
 
 
-                ushort[] ldssssss = new ushort[40];
+                ushort[] xtcsWords = new ushort[40];
                 use = 0;
                 //DLCG
                 Decimal.TryParse(txtBatchDLCGQLC.Text, out otstr);
                 use = (ushort)(otstr * 10);
-                ldssssss[0] = use;
+                xtcsWords[0] = use;
                 otstr = 0;
 
 
@@ -977,87 +977,87 @@ namespace MelneBex
                 //ZDDJYS
                 Decimal.TryParse(txtBatchZDDJYS.Text, out otstr);
                 use = (ushort)(otstr);
-                ldssssss[1] = use;
+                xtcsWords[1] = use;
                 otstr = 0;
 
 
                 //LYDZBM
                 Decimal.TryParse(txtBatchLYDZBM.Text, out otstr);
                 use = (ushort)(otstr);
-                ldssssss[2] = use;
+                xtcsWords[2] = use;
                 otstr = 0;
 
 
                 //JTXH
                 Decimal.TryParse(txtBatchJTXHDL.Text, out otstr);
                 use = (ushort)(otstr * 10);
-                ldssssss[3] = use;
+                xtcsWords[3] = use;
                 otstr = 0;
 
 
                 //WDCGP
                 Decimal.TryParse(txtBatchWDCGPB.Text, out otstr);
                 use = (ushort)(otstr);
-                ldssssss[4] = use;
+                xtcsWords[4] = use;
                 otstr = 0;
 
 
                 //FDYCDL
                 Decimal.TryParse(txtBatchFDYCDL.Text, out otstr);
                 use = (ushort)(otstr);
-                ldssssss[5] = use;
+                xtcsWords[5] = use;
                 otstr = 0;
 
 
                 //XTJZ
                 Decimal.TryParse(txtBatchXTJZDY.Text, out otstr);
                 use = (ushort)(otstr * 1000);
-                ldssssss[6] = use;
+                xtcsWords[6] = use;
                 otstr = 0;
 
 
                 Decimal.TryParse(txtBatchZYZHCS.Text, out otstr);
                 use = (ushort)(otstr * 1);
-                ldssssss[7] = use;
+                xtcsWords[7] = use;
                 otstr = 0;
 
                 //运行时间
                 Decimal.TryParse(txtBatchRuntimes.Text, out otstr);
                 use = (ushort)otstr;
-                ldssssss[8] = use;
+                xtcsWords[8] = use;
                 otstr = 0;
 
                 Decimal.TryParse(txtBatchJZFDSC.Text, out otstr);
                 use = (ushort)otstr;
-                ldssssss[9] = use;
+                xtcsWords[9] = use;
                 otstr = 0;
 
                 Decimal.TryParse(txtBatchJZCDSC.Text, out otstr);
                 use = (ushort)otstr;
-                ldssssss[10] = use;
+                xtcsWords[10] = use;
                 otstr = 0;
 
                 Decimal.TryParse(txtBatchYXFDSC.Text, out otstr);
                 use = (ushort)otstr;
-                ldssssss[11] = use;
+                xtcsWords[11] = use;
                 otstr = 0;
 
                 Decimal.TryParse(txtBatchYXCDSC.Text, out otstr);
                 use = (ushort)otstr;
-                ldssssss[12] = use;
+                xtcsWords[12] = use;
                 otstr = 0;
 
                 Decimal.TryParse(txtBatchTXPZL.Text, out otstr);
                 use = (ushort)otstr;
-                ldssssss[13] = use;
+                xtcsWords[13] = use;
                 otstr = 0;
 
                 Decimal.TryParse(txtBatchTXPZH.Text, out otstr);
                 use = (ushort)otstr;
-                ldssssss[14] = use;
+                xtcsWords[14] = use;
                 otstr = 0;
 
-                ldssssss[15] = 0;
+                xtcsWords[15] = 0;
                 // 80 bytes in all: 16 two-byte words (32), then the five padded passwords of
                 // 8+8+8+8+12 bytes (44), then two more two-byte words (4). Changing a password
                 // width means changing this total as well.
@@ -1066,7 +1066,7 @@ namespace MelneBex
                 m = 0;
                 for (m = 0; m < 16; m++)
                 {
-                    byte[] byteBuf = BitConverter.GetBytes(ldssssss[m]);
+                    byte[] byteBuf = BitConverter.GetBytes(xtcsWords[m]);
 
                     k = 0;
                     for (k = 0; k < byteBuf.Length; k++)
@@ -1085,54 +1085,54 @@ namespace MelneBex
                 // Each password is padded with NUL characters to a fixed width: 8 bytes for the
                 // first four and 12 bytes for the fifth. The offsets depend on these widths, so
                 // changing one shifts every following field.
-                byte[] xwwqd = Helper.StringPadRight(str, 8, (char)0);
+                byte[] passwordBytes = Helper.StringPadRight(str, 8, (char)0);
                 me = 0;
-                for (me = 0; me < xwwqd.Length; me++)
+                for (me = 0; me < passwordBytes.Length; me++)
                 {
-                    bytewriteXtcs[indexs++] = xwwqd[me];
+                    bytewriteXtcs[indexs++] = passwordBytes[me];
                 }
 
                 str = txtBatchAuth2.Text;
                 me = 0;
-                xwwqd = Helper.StringPadRight(str, 8, (char)0);
+                passwordBytes = Helper.StringPadRight(str, 8, (char)0);
                 me = 0;
-                for (me = 0; me < xwwqd.Length; me++)
+                for (me = 0; me < passwordBytes.Length; me++)
                 {
-                    bytewriteXtcs[indexs++] = xwwqd[me];
+                    bytewriteXtcs[indexs++] = passwordBytes[me];
                 }
 
 
                 str = txtBatchAuth3.Text;
                 me = 0;
-                xwwqd = Helper.StringPadRight(str, 8, (char)0);
+                passwordBytes = Helper.StringPadRight(str, 8, (char)0);
                 me = 0;
-                for (me = 0; me < xwwqd.Length; me++)
+                for (me = 0; me < passwordBytes.Length; me++)
                 {
-                    bytewriteXtcs[indexs++] = xwwqd[me];
+                    bytewriteXtcs[indexs++] = passwordBytes[me];
                 }
 
 
                 str = txtBatchAuth4.Text;
                 me = 0;
-                xwwqd = Helper.StringPadRight(str, 8, (char)0);
+                passwordBytes = Helper.StringPadRight(str, 8, (char)0);
                 me = 0;
-                for (me = 0; me < xwwqd.Length; me++)
+                for (me = 0; me < passwordBytes.Length; me++)
                 {
-                    bytewriteXtcs[indexs++] = xwwqd[me];
+                    bytewriteXtcs[indexs++] = passwordBytes[me];
                 }
 
 
                 str = txtBatchAuth5.Text;
                 me = 0;
-                xwwqd = Helper.StringPadRight(str, 12, (char)0);
+                passwordBytes = Helper.StringPadRight(str, 12, (char)0);
                 me = 0;
-                for (me = 0; me < xwwqd.Length; me++)
+                for (me = 0; me < passwordBytes.Length; me++)
                 {
-                    bytewriteXtcs[indexs++] = xwwqd[me];
+                    bytewriteXtcs[indexs++] = passwordBytes[me];
                 }
-                // Only indexes 0 to 15 of ldssssss are ever assigned, so indexes 38 and 39 still
+                // Only indexes 0 to 15 of xtcsWords are ever assigned, so indexes 38 and 39 still
                 // hold the array's default of zero and these four trailing bytes go out as zeros.
-                byte[] bytes = System.BitConverter.GetBytes(ldssssss[38]);
+                byte[] bytes = System.BitConverter.GetBytes(xtcsWords[38]);
                 m = 0;
                 for (m = 0; m < bytes.Length; m++)
                 {
@@ -1140,7 +1140,7 @@ namespace MelneBex
                     indexs++;
                 }
 
-                byte[] bytess = System.BitConverter.GetBytes(ldssssss[39]);
+                byte[] bytess = System.BitConverter.GetBytes(xtcsWords[39]);
                 m = 0;
                 for (m = 0; m < bytess.Length; m++)
                 {
@@ -1149,7 +1149,7 @@ namespace MelneBex
                 }
 
 
-                ushort[] dssssss = new ushort[9];
+                ushort[] qtcsWords = new ushort[9];
                 use = 0;
                 uss = 0;
 
@@ -1158,56 +1158,56 @@ namespace MelneBex
                 // sends 0.
                 UInt16.TryParse(txtBatchLTCD.Text, out uss);
                 use = uss;
-                dssssss[0] = use;
+                qtcsWords[0] = use;
                 uss = 0;
 
 
                 UInt16.TryParse(txtBatchYZMCCS.Text, out uss);
                 use = uss;
-                dssssss[1] = use;
+                qtcsWords[1] = use;
                 uss = 0;
 
 
                 UInt16.TryParse(txtBatchCJS.Text, out uss);
                 use = uss;
-                dssssss[2] = use;
+                qtcsWords[2] = use;
                 uss = 0;
 
 
                 UInt16.TryParse(txtBatchDZH.Text, out uss);
                 use = uss;
-                dssssss[3] = use;
+                qtcsWords[3] = use;
                 uss = 0;
 
 
 
                 UInt16.TryParse(txtBatchFJCS2.Text, out uss);
                 use = uss;
-                dssssss[4] = use;
+                qtcsWords[4] = use;
                 uss = 0;
 
 
 
                 UInt16.TryParse(txtBatchFJCS3.Text, out uss);
                 use = uss;
-                dssssss[5] = use;
+                qtcsWords[5] = use;
                 uss = 0;
 
                 UInt16.TryParse(txtBatchFJCS4.Text, out uss);
                 use = uss;
-                dssssss[6] = use;
+                qtcsWords[6] = use;
                 uss = 0;
 
 
                 UInt16.TryParse(txtBatchFJCS5.Text, out uss);
                 use = uss;
-                dssssss[7] = use;
+                qtcsWords[7] = use;
                 uss = 0;
 
 
                 UInt16.TryParse(txtBatchFJCS6.Text, out uss);
                 use = uss;
-                dssssss[8] = use;
+                qtcsWords[8] = use;
                 uss = 0;
 
                 // 9 words give the 18 bytes allocated for the other-settings block.
@@ -1216,7 +1216,7 @@ namespace MelneBex
                 m = 0;
                 for (m = 0; m < 9; m++)
                 {
-                    byte[] byteBuf = BitConverter.GetBytes(dssssss[m]);
+                    byte[] byteBuf = BitConverter.GetBytes(qtcsWords[m]);
 
                     k = 0;
                     for (k = 0; k < byteBuf.Length; k++)
