@@ -659,8 +659,8 @@ namespace MelneBex
                 UInt16 us = 0;
                 decimal dc;
                 // A failed parse leaves dc at 0. The cast to UInt16 drops the fraction, so 3.9 is
-                // sent as 3. A value outside 0 to 65535 gives an unspecified result, because the
-                // cast is unchecked.
+                // sent as 3. A value outside 0 to 65535 makes the decimal cast throw, and the catch
+                // below shows that message instead of sending.
                 Decimal.TryParse(this.txt_funset1.Text, out dc);
                 us = (UInt16)dc;
                 // BitConverter gives the host byte order, which is little-endian on Windows, so
