@@ -686,7 +686,7 @@ namespace MelneBex
             this.btn_fileupd_read = new Button { Name = "btn_fileupd_read", Text = "读取" };
             this.btn_fileupd_write = new Button { Name = "btn_fileupd_write", Text = "设置" };
             this.txt_datarec_upd_server = new TextBoxRegex { Name = "txt_datarec_upd_server", PatternString = PatStr32 };
-            this.btn_datarec_updserver_write_read = new Button { Name = "btn_datarec_updserver_write_read", Text = "读取" };
+            this.btn_datarec_updserver_read = new Button { Name = "btn_datarec_updserver_read", Text = "读取" };
             this.btn_datarec_updserver_write = new Button { Name = "btn_datarec_updserver_write", Text = "设置" };
             this.txt_username = new TextBoxRegex { Name = "txt_username", PatternString = PatStr8 };
             this.btn_username_read = new Button { Name = "btn_username_read", Text = "读取" };
@@ -1357,7 +1357,7 @@ namespace MelneBex
             AddRow(this.flowPage10, "cap_txt_bms_upd_filename", "BMS升级文件名", this.txt_bms_upd_filename, this.btn_bms_filename_read, this.btn_bmsfilename_write);
             this.flowPage10.Controls.Add(this.sec_p9_33);
             AddRow(this.flowPage10, "cap_txt_fileupd", "数据上传标志", this.txt_fileupd, this.btn_fileupd_read, this.btn_fileupd_write);
-            AddRow(this.flowPage10, "cap_txt_datarec_upd_server", "数据上传服务器", this.txt_datarec_upd_server, this.btn_datarec_updserver_write_read, this.btn_datarec_updserver_write);
+            AddRow(this.flowPage10, "cap_txt_datarec_upd_server", "数据上传服务器", this.txt_datarec_upd_server, this.btn_datarec_updserver_read, this.btn_datarec_updserver_write);
             AddRow(this.flowPage10, "cap_txt_username", "数据上传用户名", this.txt_username, this.btn_username_read, this.btn_username_write);
             AddRow(this.flowPage10, "cap_txt_pwd", "数据上传密码", this.txt_pwd, this.btn_pwd_read, this.btn_pwd_write);
             AddRow(this.flowPage10, "cap_txt_file_port", "数据上传端口", this.txt_file_port, this.btn_file_port_read, this.btn_file_port_write);
@@ -1895,7 +1895,7 @@ namespace MelneBex
             this.btn_bmsfilename_write.Click += this.btn_bmsfilename_write_Click;
             this.btn_fileupd_read.Click += this.btn_fileupd_read_Click;
             this.btn_fileupd_write.Click += this.btn_fileupd_write_Click;
-            this.btn_datarec_updserver_write_read.Click += this.btn_datarec_updserver_write_read_Click;
+            this.btn_datarec_updserver_read.Click += this.btn_datarec_updserver_read_Click;
             this.btn_datarec_updserver_write.Click += this.btn_datarec_updserver_write_Click;
             this.btn_username_read.Click += this.btn_username_read_Click;
             this.btn_username_write.Click += this.btn_username_write_Click;
@@ -2668,7 +2668,7 @@ namespace MelneBex
         private Button btn_fileupd_read;
         private Button btn_fileupd_write;
         private TextBoxRegex txt_datarec_upd_server;
-        private Button btn_datarec_updserver_write_read;
+        private Button btn_datarec_updserver_read;
         private Button btn_datarec_updserver_write;
         private TextBoxRegex txt_username;
         private Button btn_username_read;

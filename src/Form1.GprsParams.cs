@@ -502,7 +502,7 @@ namespace MelneBex
             }
         }
 
-        private void btn_datarec_updserver_write_read_Click(object sender, EventArgs e)
+        private void btn_datarec_updserver_read_Click(object sender, EventArgs e)
         {
             this.txt_datarec_upd_server.Text = "";
             this.SendByte(Helper.ReadData(198, 32, 7));
