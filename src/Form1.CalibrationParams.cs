@@ -220,7 +220,7 @@ namespace MelneBex
                 decimal.TryParse(txt_Chk_BaseVoltage.Text, out var result);
                 // The entry is scaled by 1000 before truncation. 3.3 is sent as 3300 and 3.2995 as
                 // 3299, so the largest value that can be sent is 65.535.
-                result *= (decimal)1000.0;
+                result *= 1000m;
                 s = (ushort)result;
                 byte[] buffer = BitConverter.GetBytes(s);
                 byte[] data = Helper.WriteData(612, 2, 0x22, buffer);
@@ -285,7 +285,7 @@ namespace MelneBex
                 decimal.TryParse(txt_Chk_ECTrans_Dis.Text, out var result);
                 // The entry is scaled by 10 before truncation. 12.34 becomes 123.4 and is sent as
                 // 123, so the largest value that can be sent is 6553.5.
-                result *= (decimal)10.0;
+                result *= 10m;
                 s = (ushort)result;
                 byte[] buffer = BitConverter.GetBytes(s);
                 byte[] data = Helper.WriteData(616, 2, 0x22, buffer);

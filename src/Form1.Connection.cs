@@ -128,7 +128,6 @@ namespace MelneBex
             string retStr = "";
             byte length;
             ushort item_add;
-            ushort[] registers = new ushort[256];
             byte i;
 
             // This value is overwritten before use when byte 2 is 0x14. It also needs dataBuf to
@@ -138,7 +137,6 @@ namespace MelneBex
             // Only frames whose byte 2 is 0x14 are handled. Anything else is ignored silently.
             if (dataBuf[2] == 0x14)
             {
-                byte[] dataBuf1 = new byte[0x10]; ;
                 length = dataBuf[2];//读到的字节数据
                 item_add = dataBuf[4];
                 // The address is little-endian: low byte at [3], high byte at [4]. For example,
@@ -790,7 +788,6 @@ namespace MelneBex
                 this.bCheckAuthLevel = true;
                 iCurIndex = 0;
                 cmb_port.Items.Clear();
-                int iBotelv = 0;
                 int iPort = 0;
                 string[] ports = System.IO.Ports.SerialPort.GetPortNames();
                 if (ports.Length == 0)

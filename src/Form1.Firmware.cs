@@ -116,7 +116,7 @@ namespace MelneBex
                 string textBoxFileVersion_str = Helper.ASCIITochar(temp);
                 textBoxFileVersion.Text = textBoxFileVersion_str;
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 FrmTips.ShowTipsWarning(this, MultiLanguage.GetTextMsg("result_firewareupd_openerr").ToString() == "" ? "文件打开失败！" : MultiLanguage.GetTextMsg("result_firewareupd_openerr").ToString());
                 return;
@@ -137,7 +137,6 @@ namespace MelneBex
             progressForm.Text = MultiLanguage.GetTextMsg("msg_fireware_upd").ToString().Trim() == "" ? "固件更新" : MultiLanguage.GetTextMsg("msg_fireware_upd").ToString();
             progressForm.DoWork += new AntUserControl.ProgressForm.DoWorkEventHandler(form_DoWork);
 
-            Point pot_p = new Point(Location.X, Location.Y + 100);
             progressForm.StartPosition = FormStartPosition.CenterParent;
             // ShowDialog blocks until the worker finishes, the user cancels, or the timer tick
             // closes the form after too many retries.
@@ -172,7 +171,6 @@ namespace MelneBex
         /// </summary>
         void form_DoWork(ProgressForm sender, DoWorkEventArgs e)
         {
-            object test = e.Argument;
             float t = 0;
             int iSendProgressBarValue = 0;
             while (iSendProgressBarValue < 100)

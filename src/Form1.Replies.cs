@@ -688,8 +688,6 @@ namespace MelneBex
         private Pack_ParamInfo ShowBatteryParams(byte[] dataBuff)
         {
             Pack_ParamInfo rtn_paramInfo = null;
-            string tmpCtrlName = "";
-            string objName = "";            
             int i = 0;
             try
             {
