@@ -249,7 +249,6 @@ namespace MelneBex
                     #region 填充控制命令
                     decimal vGetValueTemp;
                     //电芯类型
-                    vGetValueTemp = (decimal)0;
                     // TryParse sets the out value to 0 when parsing fails, so an unparsable field
                     // yields register value 0 rather than an exception.
                     decimal.TryParse(txt_PackCellType.Text.ToString().Trim(), out vGetValueTemp);
@@ -257,35 +256,30 @@ namespace MelneBex
                     tempValue = (UInt16)(vGetValueTemp);
                     settingValue[0] = tempValue;
                     //电池串数
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_Pack_Cell_Num_Set.Text.ToString().Trim(), out vGetValueTemp);
                     // A scale of 1 means the cell count is sent as entered, truncated to a whole
                     // number.
                     tempValue = (UInt16)(vGetValueTemp * 1);
                     settingValue[1] = tempValue;
                     //总压补偿
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_UV_RES_Compensator.Text.ToString().Trim(), out vGetValueTemp);
                     // Scaled by 10 to keep one decimal place, for example 2.5 becomes 25. Entries
                     // above 6553.5 overflow UInt16 and throw.
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[2] = tempValue;
                     //放电截止电压
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_Pack_OFF_Voltage.Text.ToString().Trim(), out vGetValueTemp);
                     // Scaled by 1000, so volts become thousandths, for example 2.75 becomes 2750.
                     // Any entry above 65.535 throws on the cast.
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[3] = tempValue;
                     //充电电流
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_Pack_CH_MaxCurrent.Text.ToString().Trim(), out vGetValueTemp);
                     // Scaled by 10, for example 50.5 becomes 505.
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[4] = tempValue;
                     //总容量AH_L
                     UInt64 temp64 = 0;
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_Pack_Physics_AH_L.Text.ToString().Trim(), out vGetValueTemp);
                     // Multiplied before the cast, like the next two fields, so the fraction is kept
                     // up to six places, for example 100.7 gives 100700000.
@@ -297,7 +291,6 @@ namespace MelneBex
                     // above 32 bits is not sent.
                     settingValue[6] = (ushort)(temp64 >> 16);
                     //循环充放电量
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_Pack_Remain_AH_Set_L.Text.ToString().Trim(), out vGetValueTemp);
                     // 1.5 gives 1500000 (0x0016E360), which splits into low 0xE360 and high
                     // 0x0016.
@@ -306,66 +299,54 @@ namespace MelneBex
                     tempValue = (ushort)(temp64 >> 16);
                     settingValue[8] = tempValue;
                     //累计充放电量
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_Pack_All_AH_Set_L.Text.ToString().Trim(), out vGetValueTemp);
                     temp64 = (UInt64)(vGetValueTemp * 1000000);
                     // The same low/high split is used as for registers 5/6 and 7/8.
                     settingValue[9] = (ushort)temp64;
                     settingValue[10] = (ushort)(temp64 >> 16);
                     //100%SOC
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_V_SOC_Tab_100.Text.ToString().Trim(), out vGetValueTemp);
                     // Table voltages use the same ×1000 scaling as the cut-off voltage, for
                     // example 3.35 becomes 3350, and fill registers 11 to 21 from 100% down to 0%.
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[11] = tempValue;
                     //90%SOC
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_V_SOC_Tab_90.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[12] = tempValue;
                     //80%SOC
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_V_SOC_Tab_80.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[13] = tempValue;
                     //70%SOC
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_V_SOC_Tab_70.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[14] = tempValue;
                     //60%SOC
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_V_SOC_Tab_60.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[15] = tempValue;
                     //50%SOC
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_V_SOC_Tab_50.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[16] = tempValue;
                     //40%SOC
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_V_SOC_Tab_40.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[17] = tempValue;
                     //30%SOC
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_V_SOC_Tab_30.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[18] = tempValue;
                     //20%SOC
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_V_SOC_Tab_20.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[19] = tempValue;
                     //10%SOC
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_V_SOC_Tab_10.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[20] = tempValue;
                     //0%SOC
-                    vGetValueTemp = (decimal)0;
                     // This field is read without a pattern check above, so non-numeric text falls
                     // back to 0 through TryParse. A negative or too-large value still throws on
                     // the cast.
@@ -373,170 +354,137 @@ namespace MelneBex
                     tempValue = (UInt16)(vGetValueTemp * 1000);
                     settingValue[21] = tempValue;
                     //SOC校准模式
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_SOC_Adjusting_Mode.Text.ToString().Trim(), out vGetValueTemp);
                     // The mode is sent as an unscaled whole number, with any fraction dropped.
                     tempValue = (UInt16)(vGetValueTemp);
                     settingValue[22] = tempValue;
                     //连接片导阻1
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_1.Text.ToString().Trim(), out vGetValueTemp);
                     // Link resistances are scaled by 10, for example 0.3 becomes 3. Resistance n
                     // goes to register 22 + n.
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[23] = tempValue;
                     //连接片导阻2
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_2.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[24] = tempValue;
                     //连接片导阻3
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_3.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[25] = tempValue;
                     //连接片导阻4
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_4.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[26] = tempValue;
                     //连接片导阻5
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_5.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[27] = tempValue;
                     //连接片导阻6
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_6.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[28] = tempValue;
                     //连接片导阻7
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_7.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[29] = tempValue;
                     //连接片导阻8
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_8.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[30] = tempValue;
                     //连接片导阻9
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_9.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[31] = tempValue;
                     //连接片导阻10
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_10.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[32] = tempValue;
                     //连接片导阻11
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_11.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[33] = tempValue;
                     //连接片导阻12
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_12.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[34] = tempValue;
                     //连接片导阻13
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_13.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[35] = tempValue;
                     //连接片导阻14
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_14.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[36] = tempValue;
                     //连接片导阻15
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_15.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[37] = tempValue;
                     //连接片导阻16
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_16.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[38] = tempValue;
                     //连接片导阻17
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_17.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[39] = tempValue;
                     //连接片导阻18
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_18.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[40] = tempValue;
                     //连接片导阻19
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_19.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[41] = tempValue;
                     //连接片导阻20
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_20.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[42] = tempValue;
                     //连接片导阻21
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_21.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[43] = tempValue;
                     //连接片导阻22
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_22.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[44] = tempValue;
                     //连接片导阻23
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_23.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[45] = tempValue;
                     //连接片导阻24
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_24.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[46] = tempValue;
                     //连接片导阻25
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_25.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[47] = tempValue;
                     //连接片导阻26
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_26.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[48] = tempValue;
                     //连接片导阻27
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_27.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[49] = tempValue;
                     //连接片导阻28
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_28.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[50] = tempValue;
                     //连接片导阻29
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_29.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[51] = tempValue;
                     //连接片导阻30
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_30.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[52] = tempValue;
                     //连接片导阻31
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_31.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[53] = tempValue;
                     //连接片导阻32
-                    vGetValueTemp = (decimal)0;
                     decimal.TryParse(txt_CELL_Connect_R_32.Text.ToString().Trim(), out vGetValueTemp);
                     tempValue = (UInt16)(vGetValueTemp * 10);
                     settingValue[54] = tempValue;
