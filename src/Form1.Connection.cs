@@ -836,13 +836,11 @@ namespace MelneBex
         {
             // Shows a progress percentage. When nBytesToRead is 0 the float division gives
             // infinity or NaN, not an exception.
-            string text;
             float val = 0;
             val = this.u16DataAdd;
             val /= this.nBytesToRead;
             val *= 12800;
-            text = val.ToString("f0") + "%";
-            this.lbProcess.Text = text;
+            this.lbProcess.Text = val.ToString("f0") + "%";
         }
         #endregion
 
